@@ -1,0 +1,65 @@
+using System;
+using System.Drawing;
+using LedModel.Const;
+using LedModel.Enum;
+
+namespace LedModel.Element.Lunar
+{
+    /// <summary>
+    /// 生肖
+    /// </summary>
+    [Serializable]
+    public class LedLunarZodiac : Foundation.LedElement
+    {
+        /// <summary>
+        /// Construtor
+        /// </summary>
+        public LedLunarZodiac()
+        {
+            PageCount = 12; // 共（12）个生肖
+            DataType = LedElementDataType.Lunar_Zodiac; // 数据类型
+        }
+
+        /// <summary>
+        /// 画元素
+        /// </summary>
+        /// <param name="bmp">画板</param>
+        /// <param name="dt">日期</param>
+        /// <param name="font">字体名称</param>
+        public void Draw(Bitmap bmp, DateTime dt, Font font)
+        {
+            // 转成 画布
+            Graphics g = Graphics.FromImage(bmp);
+
+            // 生肖
+            int branch = Foundation.LedCommon.GetTerrestrialBranch(dt);
+            Bitmap bmptxt = Foundation.LedGraphics.GetStringToBitmap(LedCommonConst.Zodiacs[branch - 1], font, ForeColor);
+            g.DrawImage(bmptxt, new Point(X, Y));
+
+            // 释放资源
+            g.Dispose();
+            bmptxt.Dispose();
+            g = null;
+            bmptxt = null;
+        }
+
+        /// <summary>
+        /// 图片list
+        /// </summary>
+        /// <param name="height">图片高度</param>
+        /// <param name="font">字体名称</param>
+        /// <returns>每个表元素的组成图片list</returns>
+        public Bitmap[] GetBmpList(int height, Font font)
+        {
+            Bitmap[] lstBitmap = new Bitmap[12];
+
+            for (int i = 0; i < lstBitmap.Length; i++)
+            {
+                // 取得字符的图形
+                lstBitmap[i] = GetClipBitmap(LedCommonConst.Zodiacs[i], height, Y, font);
+            }
+
+            return lstBitmap;
+        }
+    }
+}

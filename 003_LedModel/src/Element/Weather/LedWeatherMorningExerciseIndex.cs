@@ -1,0 +1,78 @@
+using System.Drawing;
+using LedModel.Element;
+using LedModel.Const;
+using LedModel.Foundation;
+using LedModel.Enum;
+
+namespace LedModel.Element.Weather
+{
+    /// <summary>
+    /// 晨练指数文件元素
+    /// </summary>
+    class LedWeatherMorningExerciseIndex: LedEWeather
+    {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public LedWeatherMorningExerciseIndex()
+            : base()
+        {
+            PageCount = LedCommonConst.WeatherMorningExerciseIndexes.Length;
+            DataType = LedElementDataType.Weather_MorningExerciseIndex;
+            DataFormat = LedElementDataFormat.Compression;
+        }
+
+        /// <summary>
+        /// 获取元素底层数据类型
+        /// </summary>
+        /// <returns>底层数据类型</returns>
+        protected override byte GetDataType()
+        {
+            return (byte)((int)DataType % 10 + 20);
+        }
+
+        /// <summary>
+        /// 绘制图像
+        /// </summary>
+        /// <param name="bmp">绘图背景图像</param>
+        /// <param name="index">指数</param>
+        /// <param name="font">字体</param>
+        public void Draw(Bitmap bmp, string index, Font font)
+        {
+            Graphics g = Graphics.FromImage(bmp);
+            string exerciseIndexString = string.Empty;
+            int indexIndex = -1;
+            if (int.TryParse(index, out indexIndex) && indexIndex > 0 && indexIndex < LedCommonConst.WeatherMorningExerciseIndexes.Length)
+            {
+                exerciseIndexString = LedCommonConst.WeatherMorningExerciseIndexes[indexIndex];
+            }
+
+            string exerciseIndex = string.Format("{0}{1}{2}", LedCommonConst.WeatherMorningExerciseIndexes[0], LedCommonConst.WeatherSeparators[0], exerciseIndexString);
+
+            Bitmap bt = exerciseIndex.GetStringToBitmap(font, ForeColor);
+            g.DrawImage(bt, new Point(X, Y));
+
+            g.Dispose();
+            bt.Dispose();
+            g = null;
+            bt = null;
+        }
+
+        /// <summary>
+        /// 获取图像列表
+        /// </summary>
+        /// <param name="height">高度</param>
+        /// <param name="font">字体</param>
+        /// <returns>图像列表</returns>
+        public Bitmap[] GetBmpList(int height, Font font)
+        {
+            Bitmap[] resultArray = new Bitmap[PageCount];
+            for (int i = 0; i < resultArray.Length; i++)
+            {
+                resultArray[i] = GetClipBitmap(LedCommonConst.WeatherMorningExerciseIndexes[i], height, Y, font);
+            }
+
+            return resultArray;
+        }
+    }
+}

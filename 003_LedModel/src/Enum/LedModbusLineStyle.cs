@@ -1,0 +1,10 @@
+using System;
+
+namespace LedModel.Enum
+{
+    public enum LedModbusLineStyle
+    {
+        Singleline = 0,
+        Multiline = 1
+    };
+}

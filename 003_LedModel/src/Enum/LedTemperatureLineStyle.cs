@@ -1,0 +1,11 @@
+namespace LedModel.Enum
+{
+	/// <summary>温度行类型
+	/// <para>所有内容在一行，各部分占一行</para>
+	/// </summary>
+	public enum LedTemperatureLineStyle
+	{
+		Singleline,
+		Multiline
+	}
+}

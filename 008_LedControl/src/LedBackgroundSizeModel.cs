@@ -1,0 +1,10 @@
+namespace LedControl
+{
+  public enum LedBackgroundSizeModel 
+  {
+    Center,
+    Fill,
+    Struk,
+    AutoSize
+  }
+}

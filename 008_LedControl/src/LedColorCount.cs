@@ -1,0 +1,9 @@
+namespace LedControl
+{
+  public enum LedColorCount
+  {
+    One,
+    Two,
+    Three
+  }
+}

@@ -1,0 +1,10 @@
+namespace LedControl
+{
+  public enum LedDialScaleShape 
+  {
+    Circle,
+    Square,
+    Number,
+    RomaNumber
+  }
+}

@@ -1,0 +1,8 @@
+namespace LedControl
+{
+  public enum LedDidalScaleType
+  {
+    Circle = 0,
+    Square = 1
+  }
+}

@@ -1,0 +1,8 @@
+namespace LedControl
+{
+  public enum LedDisplayType
+  {
+    Load,
+    Resize
+  }
+}

@@ -1,0 +1,9 @@
+namespace LedControl
+{
+  public enum LedElementSizeModel
+  {
+    FromContent,
+    FromSplitContent,
+    Other
+  }
+}

@@ -1,0 +1,9 @@
+namespace LedGraphics {
+  public enum RtfLineMode {
+    Default,
+    MultiLine,
+    SingleLine,
+    AllSingle,
+    VerticalContinuous
+  }
+}

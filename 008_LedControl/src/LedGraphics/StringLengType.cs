@@ -1,0 +1,6 @@
+namespace LedGraphics {
+  public enum StringLengType {
+    AccValue = 1,
+    Regular = 0
+  }
+}

@@ -1,0 +1,15 @@
+namespace LedControl
+{
+  public enum LedLunarElementType
+  {
+    Year,
+    Month,
+    Day,
+    Hour,
+    TianGan,
+    DiZhi,
+    Zodiac,
+    TwentyFour,
+    Festival
+  }
+}

@@ -1,0 +1,10 @@
+namespace LedControl
+{
+  public enum LedPanelDirectionType
+  {
+    Normal,
+    UP,
+    Down,
+    Overturn
+  }
+}

@@ -1,0 +1,9 @@
+namespace LedControl
+{
+  public enum LedPlayTimeType
+  {
+    Everyday,
+    Week,
+    Date
+  }
+}

@@ -1,0 +1,11 @@
+namespace LedControl
+{
+  public enum ProcessDataType
+  {
+    nul,
+    Edge,
+    Back,
+    Cont,
+    Code
+  }
+}
