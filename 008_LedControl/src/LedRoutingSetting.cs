@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using LedCommunication;
-using LedResourceManager;
 namespace LedControl
 {
     [Serializable]
@@ -989,12 +987,12 @@ namespace LedControl
             dataRows = pData[i];
             i++;
 
-            for (int j = 0; j < 64; j++)
+            for (int j = 0; j < 66; j++)
             {
                 unitData[j] = pData[i];
                 i++;
             }
-            for (int k = 0; k > 16; k++)
+            for (int k = 0; k < 16; k++)
             {
                 abcdData[k] = pData[i];
                 i++;

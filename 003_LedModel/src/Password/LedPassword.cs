@@ -28,7 +28,7 @@ namespace LedModel.Password
             byte[] retn = null;
 
             // 傳送密碼
-            byte[] sourcePassword = Encoding.ASCII.GetBytes(SourcePassword);
+            byte[] sourcePassword = System.Text.Encoding.ASCII.GetBytes(SourcePassword);
             if (sourcePassword.Length < 32) Array.Resize(ref sourcePassword, 32);
             sourcePassword[31] = 0;
             for (int i = 0; i < 32; i++) bytes.Add(sourcePassword[i]);
@@ -36,7 +36,7 @@ namespace LedModel.Password
             sourcePassword = null;
 
             // 接收密碼
-            byte[] destinationPassword = Encoding.ASCII.GetBytes(DestinationPassword);
+            byte[] destinationPassword = System.Text.Encoding.ASCII.GetBytes(DestinationPassword);
             if (destinationPassword.Length < 32) Array.Resize(ref destinationPassword, 32);
             destinationPassword[31] = 0;
             for (int i = 0; i < 32; i++) bytes.Add(destinationPassword[i]);

@@ -6,7 +6,7 @@ namespace LedModel.DataSource.Client
     /// <summary>  
     /// LEDMySQL连接 LEDMySQL数据库类  
     /// </summary>
-    public class LedMySQLClient : LEDLibrary.LedIClient
+    public class LedMySQLClient : LedIClient
     {
         private MySql.Data.MySqlClient.MySqlConnection mysqlcon;
 

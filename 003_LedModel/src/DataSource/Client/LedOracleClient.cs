@@ -6,7 +6,7 @@ namespace LedModel.DataSource.Client
     /// <summary>  
     /// LEDOracle连接 LEDOracle数据库类  
     /// </summary>
-    public class LedOracleClient : LEDLibrary.LedIClient
+    public class LedOracleClient : LedIClient
     {
         private OleDbConnection oraclecon;
 

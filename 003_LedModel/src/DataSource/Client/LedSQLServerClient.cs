@@ -6,7 +6,7 @@ namespace LedModel.DataSource.Client
     /// <summary>  
     /// LEDSQLServer连接 LEDSQLServer数据库类  
     /// </summary>
-    public class LedSQLServerClient : LEDLibrary.LedIClient
+    public class LedSQLServerClient : LedIClient
     {
         private SqlConnection sqlcon;
 
