@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using com_RS232;
 
 using LedModel.Const;
 

@@ -165,6 +165,7 @@ namespace TcpUdpRsServer
             public SocketFlags sf;
         }
         
+        [Serializable]
         public class WAIT_SEND_RECV_STRUCT
         {
             //input
