@@ -32,7 +32,20 @@ namespace LedTests
         public T Do<T>(Func<T> f) { return (T)Form.Invoke(f); }
         public void Do(Action a) { Form.Invoke(a); }
         public T C<T>(string name) where T : Control { return Do(() => (T)Form.Controls.Find(name, true)[0]); }
-        public void Click(string button) { Button b = C<Button>(button); Do(() => b.PerformClick()); }
+        public void Click(string button) { Button b = Show<Button>(button); Do(() => b.PerformClick()); }
+
+        // PerformClick needs a visible button: select the tab that holds it first
+        T Show<T>(string name) where T : Control
+        {
+            T c = C<T>(name);
+            Do(() =>
+            {
+                Control p = c.Parent;
+                while (!(p is TabPage)) p = p.Parent;
+                ((TabControl)p.Parent).SelectedTab = (TabPage)p;
+            });
+            return c;
+        }
         public void Set(string name, string text) { Control c = C<Control>(name); Do(() => { c.Text = text; }); }
         public void Check(string name, bool on) { CheckBox c = C<CheckBox>(name); Do(() => { c.Checked = on; }); }
         public string[] Items(string listBox) { ListBox l = C<ListBox>(listBox); return Do(() => l.Items.Cast<object>().Select(o => o.ToString()).ToArray()); }
@@ -55,7 +68,7 @@ namespace LedTests
         // Clicks a button whose handler shows a modal message; closes the message and returns its text.
         public string ClickForMessage(string button)
         {
-            Button b = C<Button>(button);
+            Button b = Show<Button>(button);
             Form.BeginInvoke(new MethodInvoker(() => b.PerformClick()));
             return CloseMessage();
         }
