@@ -1,3 +1,5 @@
+#define DEF_SUPPORT_USE_IPC
+
 using System;
 using System.Collections.Generic;
 using System.Net;

@@ -480,6 +480,8 @@ namespace TcpUdpRsServer
             }
             if (ipc_requests.Remove(wsrs))
             {
+                if (wsrs.cur_st == CUR_DO_STATE.ST_ERROR && wsrs.result == RETURN_RESULT_STATE.NONE)
+                    wsrs.result = RETURN_RESULT_STATE.FAILED;
                 wsrs.tci_ptr = null;
                 try
                 {

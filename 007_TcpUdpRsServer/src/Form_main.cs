@@ -197,6 +197,7 @@ namespace TcpUdpRsServer
             public byte[] udp_connect_buf;
             public int udpclient_pro_address_index;
             public RETURN_RESULT_STATE result;
+            [NonSerialized]
             public TCP_connect_INFO tci_ptr;
             public int prev_pos;
         }
