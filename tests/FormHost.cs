@@ -13,19 +13,32 @@ namespace LedTests
     public sealed class FormHost : IDisposable
     {
         public Form_main Form;
-        readonly Thread ui;
+        static Control pump;            // all forms of the test run live on one UI thread
 
         public FormHost()
         {
+            if (pump == null)
+            {
+                ManualResetEvent ready = new ManualResetEvent(false);
+                Thread ui = new Thread(() =>
+                {
+                    pump = new Control();
+                    pump.CreateControl();
+                    ready.Set();
+                    Application.Run();
+                });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.IsBackground = true;
+                ui.Start();
+                ready.WaitOne();
+            }
             ManualResetEvent shown = new ManualResetEvent(false);
-            ui = new Thread(() =>
+            pump.Invoke(new MethodInvoker(() =>
             {
                 Form = new Form_main();
                 Form.Shown += (s, e) => shown.Set();
-                Application.Run(Form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+                Form.Show();
+            }));
             Assert.True(shown.WaitOne(30000), "window did not open");
         }
 
@@ -89,7 +102,6 @@ namespace LedTests
         {
             if (!Form.IsDisposed)
                 Do(() => Form.Close());
-            ui.Join(10000);
         }
     }
 }

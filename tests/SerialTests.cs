@@ -17,6 +17,8 @@ namespace LedTests
         [Fact]
         public void ComFind_FindsTheCardOnAPseudoTerminal_AndTakesRequests()
         {
+            File.Delete("/dev/ttyUSB9");
+            File.Delete("/tmp/led_card_tty");
             Process socat = Process.Start("socat", "pty,raw,echo=0,link=/dev/ttyUSB9 pty,raw,echo=0,link=/tmp/led_card_tty");
             LedCard card = null;
             try
@@ -47,6 +49,8 @@ namespace LedTests
             {
                 if (card != null) card.Stop();
                 socat.Kill();
+                File.Delete("/dev/ttyUSB9");
+                File.Delete("/tmp/led_card_tty");
             }
         }
 
