@@ -40,6 +40,19 @@ namespace LedTests
                     Assert.Equal("new", card.Password);
                     Assert.True(h.WaitLine("listBox_send_list", "IPC请求: 命令0x2E 产品ID LED-C16"));
                 }
+                // one cmd_order to two cards: the packed frames are reused with each card's own MAC and password
+                LedCard card2 = new LedCard { UdpPort = 40031, TcpPort = 0, Mac = "112233445566", Password = "p2", Log = s => { } };
+                card2.Start();
+                try
+                {
+                    using (FormHost h = new FormHost())
+                    {
+                        string output = Editor("cmd=0x17;pid=LED-C16;pwd=new;order=5", "cmd=0x17;pid=C2;port=40031;mac=112233445566;pwd=p2;order=5");
+                        Assert.Contains("order 5 cmd 0x17 LED-C16: SUCCESS", output);
+                        Assert.Contains("order 5 cmd 0x17 C2: SUCCESS", output);
+                    }
+                }
+                finally { card2.Stop(); }
                 Form_main.Use_INTL();
                 using (FormHost h = new FormHost())
                 {

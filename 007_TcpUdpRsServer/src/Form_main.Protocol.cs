@@ -407,6 +407,8 @@ namespace TcpUdpRsServer
                         }
                         wsrs.cur_st = CUR_DO_STATE.ST_CONNECTED;
                     }
+                    else if (wsrs.udp_connect_buf == null)
+                        wsrs.cur_st = CUR_DO_STATE.ST_CONNECTED;        //同一cmd_order重用封包时没有连接包
                     else if (wsrs.udpclient_pro_address_index == 0)
                     {
                         wsrs.udpclient_pro_address_index = 1;       //UDP先发连接包

@@ -15,7 +15,7 @@ namespace LedEditorStub
 {
     static class Program
     {
-        // LedEditorStub.exe [-intl] "cmd=0x17;pid=LED-C16;ip=127.0.0.1;port=58258[;mode=udp|tcp|com;mac=HEX12;pwd=P;newpwd=N;com=/dev/ttyUSB9;bt=115200]" ...
+        // LedEditorStub.exe [-intl] "cmd=0x17;pid=LED-C16;ip=127.0.0.1;port=58258[;mode=udp|tcp|com;mac=HEX12;pwd=P;newpwd=N;com=/dev/ttyUSB9;bt=115200;order=N]" ...
         static int Main(string[] args)
         {
             bool intl = Array.IndexOf(args, "-intl") >= 0;
@@ -61,7 +61,7 @@ namespace LedEditorStub
                 w.di_ptr.firmware_comm_ver = 49;
                 w.product_id = kv.TryGetValue("pid", out v) ? v : null;
                 w.cmd_id = Convert.ToUInt16(kv["cmd"], 16);
-                w.cmd_order = order++;
+                w.cmd_order = kv.TryGetValue("order", out v) ? long.Parse(v) : order++;
                 if (kv.TryGetValue("newpwd", out v))
                     w.send_data_struct_obj_ptr = new LedModel.Password.LedUserPassword { SourcePassword = w.di_ptr.password, DestinationPassword = v };
                 Interlocked.Increment(ref left);
