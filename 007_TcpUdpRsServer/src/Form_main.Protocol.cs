@@ -87,19 +87,10 @@ namespace TcpUdpRsServer
 
         void proto_udp_callback(IAsyncResult ar)
         {
-            UdpClient u = (UdpClient)ar.AsyncState;
             IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
-            byte[] buf;
-            try
-            {
-                buf = u.EndReceive(ar, ref ep);
-                u.BeginReceive(proto_udp_callback, u);
-            }
-            catch (Exception)
-            {
-                return;
-            }
-            BeginInvoke(new MethodInvoker(() => frame_arrived(buf, protocol_single_cmd.PREFIX_LEN, ep, null)));
+            byte[] buf = udp_end_receive(ar, proto_udp_callback, ref ep);
+            if (buf != null)
+                BeginInvoke(new MethodInvoker(() => frame_arrived(buf, protocol_single_cmd.PREFIX_LEN, ep, null)));
         }
 
         void tcp_frame_arrived(TCP_connect_INFO tci, byte[] buf)

@@ -290,26 +290,26 @@ namespace TcpUdpRsServer
                 u.Close();
         }
 
-        private void button_udp_send_Click(object sender, EventArgs e)
+        //发到输入框中的地址; 地址不正确时提示
+        void udp_send(string ip_text, string kind, string er_msg)
         {
             IPAddress ip;
-            if (!IPAddress.TryParse(comboBox_dest_ip.Text.Trim(), out ip))
+            if (!IPAddress.TryParse(ip_text.Trim(), out ip))
             {
-                MessageBox.Show("目标IP不正确");
+                MessageBox.Show(er_msg);
                 return;
             }
-            udp_send(ip, "UDP单播");
+            udp_send(ip, kind);
+        }
+
+        private void button_udp_send_Click(object sender, EventArgs e)
+        {
+            udp_send(comboBox_dest_ip.Text, "UDP单播", "目标IP不正确");
         }
 
         private void button_udp_IGMP_send_Click(object sender, EventArgs e)
         {
-            IPAddress ip;
-            if (!IPAddress.TryParse(textBox_Group_adr.Text.Trim(), out ip))
-            {
-                MessageBox.Show("组播地址不正确");
-                return;
-            }
-            udp_send(ip, "UDP组播");
+            udp_send(textBox_Group_adr.Text, "UDP组播", "组播地址不正确");
         }
 
         private void button_udp_GB_send_Click(object sender, EventArgs e)
@@ -340,21 +340,28 @@ namespace TcpUdpRsServer
             }
         }
 
-        void udp_recv_callback(IAsyncResult ar)
+        //结束一次UDP接收并接着收下一个; 已关闭时返回null
+        static byte[] udp_end_receive(IAsyncResult ar, AsyncCallback next, ref IPEndPoint ep)
         {
             UdpClient u = (UdpClient)ar.AsyncState;
-            IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
-            byte[] buf;
             try
             {
-                buf = u.EndReceive(ar, ref ep);
-                u.BeginReceive(udp_recv_callback, u);
+                byte[] buf = u.EndReceive(ar, ref ep);
+                u.BeginReceive(next, u);
+                return buf;
             }
             catch (Exception)
             {
-                return;                 //已关闭
+                return null;
             }
-            show_recv("UDP " + ep, buf);
+        }
+
+        void udp_recv_callback(IAsyncResult ar)
+        {
+            IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
+            byte[] buf = udp_end_receive(ar, udp_recv_callback, ref ep);
+            if (buf != null)
+                show_recv("UDP " + ep, buf);
         }
 
         private void checkBox_time_udp_CheckedChanged(object sender, EventArgs e)
