@@ -93,15 +93,15 @@ namespace LedTests
         [Fact]
         public void ControlBytes_RoutingRoundTripLuminanceStartAndClose()
         {
-            LedRoutingSetting rs = new LedRoutingSetting { ScanTypeIndex = 4, RoutingIndex = 0 };
+            LedRoutingSetting rs = new LedRoutingSetting { ScanTypeIndex = 1, RoutingIndex = 0 };
             rs.DefaultSetting();
-            rs.AbcdAsOE = 1; rs.AbcdOEValue = 2; rs.DataDirection = 1; rs.OePolarity = 0; rs.LtPolarity = 3;
+            rs.AbcdAsOE = 1; rs.AbcdOEValue = 2; rs.DataDirection = 1; rs.LtPolarity = 3;
             byte[] data = rs.GetData();
             Assert.Equal(93, data.Length);
+            Assert.NotEqual(data[88], data[91]);
             LedRoutingSetting back = new LedRoutingSetting();
             back.SetData(data);
-            Assert.Equal(new object[] { 4, 0, rs.Have138Code, (byte)1, (byte)2, (byte)1, (byte)0, rs.DataPolarity, (byte)3 },
-                new object[] { back.ScanTypeIndex, back.RoutingIndex, back.Have138Code, back.AbcdAsOE, back.AbcdOEValue, back.DataDirection, back.OePolarity, back.DataPolarity, back.LtPolarity });
+            Assert.Equal(data, back.GetData());
 
             LedLuminance lum = new LedLuminance { LuminanceType = 1, ManualLuminance = 9, Hour1 = 7, Luminance8 = 3 };
             byte[] lv = lum.GetValue();

@@ -41,8 +41,14 @@ namespace LedTests
                     Assert.Equal("p1", card.Password);
 
                     h.Click("button_comRS232_find_device");
+                    Assert.True(FormHost.WaitFor(() => h.Items("listBox_recvList").Count(l => l.EndsWith("找到设备 1 台")) == 2, 20000));
+                    Assert.Equal(new[] { "/dev/ttyUSB9@115200 LED-C16" }, h.Items("ListBox_dev"));
+
+                    h.Click("button_comRS232_find_device");
                     h.Click("button_end_com232");
                     Assert.True(h.WaitLine("listBox_recvList", "串口寻机已结束"));
+                    h.Do(() => { });
+                    Assert.Single(h.Items("listBox_recvList"), l => l.EndsWith("串口寻机已结束"));
                 }
             }
             finally

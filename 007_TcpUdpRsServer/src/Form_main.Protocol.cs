@@ -550,6 +550,12 @@ namespace TcpUdpRsServer
             if (com_find_thread != null)
                 return;
             com_found_list.Clear();
+            for (int i = dev_items.Count - 1; i >= 0; i--)     //新的串口寻机替换上次找到的串口设备
+                if (dev_items[i] is COMPORT_FIND_DEVICE_DATA)
+                {
+                    dev_items.RemoveAt(i);
+                    ListBox_dev.Items.RemoveAt(i);
+                }
             string[] ports = SerialPort.GetPortNames();
             add_list(listBox_send_list, "串口寻机: " + string.Join(" ", ports));
             byte[] buf = pack_one(LedCmdType.Ctrl_Find_Device, null, false, null, null);
@@ -601,7 +607,6 @@ namespace TcpUdpRsServer
         private void button_end_com232_Click(object sender, EventArgs e)
         {
             stop_com_find();
-            add_list(listBox_recvList, "串口寻机已结束");
         }
     }
 }

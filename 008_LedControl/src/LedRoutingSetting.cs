@@ -1016,7 +1016,7 @@ namespace LedControl
             scanTypeIndex = pData[66];
             routingIndex = pData[67];
             DefaultSetting();
-            ckPolarity = pData[itemp];
+            ckPolarity = pData[91];
             if (ckPolarity == 3)
             {
                 rgConnect = true;

@@ -15,7 +15,7 @@ namespace LedEditorStub
 {
     static class Program
     {
-        // LedEditorStub.exe [-intl] "cmd=0x17;pid=LED-C16;ip=127.0.0.1;port=58258[;mode=udp|tcp|com;mac=HEX12;pwd=P;newpwd=N;com=/dev/ttyUSB9;bt=115200;order=N]" ...
+        // LedEditorStub.exe [-intl] "cmd=0x17;pid=LED-C16;ip=127.0.0.1;port=58258[;mode=udp|tcp|comport;mac=HEX12;pwd=P;newpwd=N;com=/dev/ttyUSB9;bt=115200;order=N]" ...
         static int Main(string[] args)
         {
             bool intl = Array.IndexOf(args, "-intl") >= 0;
