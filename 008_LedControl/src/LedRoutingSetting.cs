@@ -1006,7 +1006,6 @@ namespace LedControl
 
             dataDirection = pData[i];
             i++;
-            int itemp = i;
             i++;
             abcdPolarity = pData[i];
             i++;
