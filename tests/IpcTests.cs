@@ -10,7 +10,7 @@ namespace LedTests
     // Job 18: requests from the editor (its stand-in, in its own process) over a real IpcChannel.
     public class IpcTests
     {
-        static string Editor(params string[] requests)
+        internal static string Editor(params string[] requests)
         {
             ProcessStartInfo psi = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LedEditorStub.exe") + " \"" + string.Join("\" \"", requests) + "\"")
             {

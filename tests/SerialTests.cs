@@ -40,6 +40,16 @@ namespace LedTests
                     Assert.True(h.WaitLine("listBox_recvList", "LED-C16 命令0x2E 完成"));
                     Assert.Equal("p1", card.Password);
 
+                    // two editor requests of one cmd_order, each several frames, over the serial line
+                    string path = Path.GetTempFileName();
+                    byte[] content = Enumerable.Range(0, 2500).Select(i => (byte)(i * 7)).ToArray();
+                    File.WriteAllBytes(path, content);
+                    string file = "cmd=0x04;pid=LED-C16;mode=comport;com=/dev/ttyUSB9;order=9;file=" + path;
+                    string output = IpcTests.Editor(file, file);
+                    File.Delete(path);
+                    Assert.Equal(2, output.Split('\n').Count(l => l.Contains("order 9 cmd 0x04 LED-C16: SUCCESS")));
+                    Assert.Equal(content, card.FileData);
+
                     h.Click("button_comRS232_find_device");
                     Assert.True(FormHost.WaitFor(() => h.Items("listBox_recvList").Count(l => l.EndsWith("找到设备 1 台")) == 2, 20000));
                     Assert.Equal(new[] { "/dev/ttyUSB9@115200 LED-C16" }, h.Items("ListBox_dev"));
@@ -88,6 +98,11 @@ namespace LedTests
                     Assert.Equal(f, Assert.Single(got).Item1);
                     Assert.False(got[0].Item2);
                 }
+                byte[] inner = Reply(49, 40);
+                inner[20] = 0x79; inner[21] = 49;           // head and version bytes inside the data
+                Assert.Equal(inner, Assert.Single(Feed(h, inner)).Item1);
+                Assert.Equal(inner, Assert.Single(Feed(h, new byte[] { 0x79 }, inner)).Item1);
+
                 byte[] bad = Reply(49, 10);
                 bad[bad.Length - 1] = 0x5A;
                 Assert.True(Assert.Single(Feed(h, bad)).Item2);

@@ -87,6 +87,8 @@ namespace LedTests
             using (UdpClient peer = new UdpClient(new IPEndPoint(IPAddress.Any, 40013)))
             {
                 peer.JoinMulticastGroup(IPAddress.Parse("239.1.1.1"));
+                h.Set("comboBox_port", "port");
+                Assert.Contains("UDP单播失败", h.ClickForMessage("button_udp_p2p_send"));
                 h.Set("comboBox_port", "40013");
                 h.Set("sendbox", "uni");
                 h.Check("checkBox_rq_aw", true);

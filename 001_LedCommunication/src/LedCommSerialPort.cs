@@ -16,7 +16,7 @@ namespace LedCommunication
         {
             try
             {
-                sp = new SerialPort();
+                sp = ownPort = new SerialPort();
                 BaudRate = pBaudRate;
                 PortName = pPortName;
                 sp.BaudRate = pBaudRate;
@@ -38,6 +38,7 @@ namespace LedCommunication
 
         private string PortName;
         public static SerialPort sp = null;
+        private SerialPort ownPort;
         
         /// <summary>
         /// 几时销毁资源
@@ -186,7 +187,7 @@ namespace LedCommunication
                 State = CommState.Error;
             }
             sp.Close();
-            return false;
+            return SendDataList.Count == reciveDataList.Count;
         }
 
         /// <summary>
@@ -332,7 +333,7 @@ namespace LedCommunication
 
         ~LedCommSerialPort()
         {
-            this.Close();
+            if (ownPort != null) ownPort.Close();
         }
         #endregion
     }

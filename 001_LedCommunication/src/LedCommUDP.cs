@@ -154,9 +154,9 @@ namespace LedCommunication
             for (int i = 0; i < ipAds.Length; i++)
             {
                  byte[] MyAddresses = ipAds[i].GetAddressBytes();
-                 if (pIPBytes[0] == MyAddresses[1] && pIPBytes[1] == MyAddresses[1] && pIPBytes[2] == MyAddresses[1] && pIPBytes[3] == 0)
+                 if (pIPBytes[0] == MyAddresses[0] && pIPBytes[1] == MyAddresses[1] && pIPBytes[2] == MyAddresses[2] && pIPBytes[3] == 0)
                  {
-                     return null;
+                     return ipAds[i];
                  }
             }
             return null;
@@ -297,7 +297,7 @@ namespace LedCommunication
                 return true;
             }
             byte[] data = ReciveDataList[ReciveDataList.Count - 1];
-            byte[] newCRC = CRC(data, 0);
+            byte[] newCRC = CRC((byte[])data.Clone(), 0);
             if (newCRC[newCRC.Length - 2] == data[data.Length - 2]
                 && newCRC[newCRC.Length - 3] == data[data.Length - 3]
                 && (data[data.Length - 5] % 2 == 0))
@@ -358,14 +358,17 @@ namespace LedCommunication
                     tcheckData.Abort();
                     return;
                 }
-                if (UDPReceive.ReciveData != null && UDPReceive.ReciveData.Count > 0)
+                lock (UDPReceive.ReciveData)
                 {
-                    resendTimes = 0;
-                    if (AddDataToReciveList(UDPReceive.ReciveData[0]))
-                    {                        
-                        isWaittingResponse = false;
+                    if (UDPReceive.ReciveData != null && UDPReceive.ReciveData.Count > 0)
+                    {
+                        resendTimes = 0;
+                        if (AddDataToReciveList(UDPReceive.ReciveData[0]))
+                        {                        
+                            isWaittingResponse = false;
+                        }
+                        UDPReceive.ReciveData.RemoveAt(0);
                     }
-                    UDPReceive.ReciveData.RemoveAt(0);
                 }
                 Thread.Sleep(10);
             }
@@ -487,6 +490,8 @@ namespace LedCommunication
 		{
 				lock(this)
 				{
+					if (udpReceive == null) udpReceive = new UdpClient(localEP);
+					udpReceiveState.udpClient = udpReceive;
 					udpReceive.BeginReceive(new AsyncCallback(ReceiveCallback),udpReceiveState);
 					receiveDone.WaitOne();
 					System.Threading.Thread.Sleep(100);

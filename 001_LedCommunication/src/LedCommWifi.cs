@@ -7,6 +7,7 @@ using System.Net;
 using System.IO;
 using System.Threading;
 using System.Net.NetworkInformation;
+using System.Runtime.CompilerServices;
 
 namespace LedCommunication
 {
@@ -65,13 +66,16 @@ namespace LedCommunication
         {
             while (!isExting)
             {
-                try
+                lock (this)
                 {
-                    tcpClient.Client.SendTo(heartbeat, ipeServer);
-                }
-                catch
-                {
-                    InitTcp();
+                    try
+                    {
+                        tcpClient.Client.SendTo(heartbeat, ipeServer);
+                    }
+                    catch
+                    {
+                        InitTcp();
+                    }
                 }
                 Thread.Sleep(1000);
             }
@@ -300,8 +304,8 @@ namespace LedCommunication
             pingOptions.DontFragment = true;
             string data = "testtesttesttesttesttesttesttest";
             byte[] buffer = Encoding.ASCII.GetBytes(data);
-            //指定Ping的超时时间为2ms
-            int timeout = 2;
+            //指定Ping的超时时间为2000ms
+            int timeout = 2000;
             PingReply reply = ping.Send(strIP, timeout, buffer, pingOptions);
             isNetConnecity = (reply.Status == IPStatus.Success);
             return isNetConnecity;
@@ -330,6 +334,7 @@ namespace LedCommunication
             SendByList();
             return false;
         }
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public override bool SendByList()
         {
             try
@@ -351,9 +356,10 @@ namespace LedCommunication
                     return false;
                 }
                 int index = 0;
-                tcpClient.Client.BeginReceive(so.buffer, 0, so.buffer.Length, 0, new AsyncCallback(Read_Callback), so);
+                int errorTimes = 0;
                 while (!cancelSend && index < SendDataList.Count)
                 {
+                    if (++errorTimes > 10) return false;
                     byte[] sendData = SendDataList[index];
                     targetFrame = sendData[5];
                     targetFrame += sendData[6] * 255;
@@ -386,6 +392,7 @@ namespace LedCommunication
                             reciveDataList.Add(ReceivedData);//加入队列
                             ReceivedData = null;
                             index++; //发送下一帧
+                            errorTimes = 0;
                             break;//跳出接收等待
                         }
                     }
@@ -397,6 +404,7 @@ namespace LedCommunication
                 return false;
             }
         }
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public bool SendByList2()
         {
             if (reciveDataList == null)
@@ -408,8 +416,10 @@ namespace LedCommunication
                 reciveDataList.Clear();
             }
             int index = 0;
+            int errorTimes = 0;
             while (!cancelSend && index < SendDataList.Count)
             {
+                if (++errorTimes > 10) return false;
                 byte[] sendData = SendDataList[index];
                 targetFrame = sendData[5];
                 targetFrame += sendData[6] * 255;
@@ -432,6 +442,7 @@ namespace LedCommunication
                             reciveDataList.Add(ReceivedData);//加入队列
                             ReceivedData = null;
                             index++; //发送下一帧
+                            errorTimes = 0;
                             break;//跳出接收等待
                         }
                     }

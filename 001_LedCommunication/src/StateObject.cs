@@ -51,9 +51,9 @@ namespace LedCommunication
 
         public void Get(IAsyncResult ia)
         {
+            UdpClient uc = ia.AsyncState as UdpClient;
             try
             {
-                UdpClient uc = ia.AsyncState as UdpClient;
                 IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
                 byte[] buffer = uc.EndReceive(ia, ref ep);
 
@@ -71,7 +71,7 @@ namespace LedCommunication
                         iplocal[2] = (byte)int.Parse(t[2]);
                         iplocal[3] = (byte)int.Parse(t[3]);
                         iplocal = AddIPAddress(buffer, iplocal);
-                        ReciveData.Add(AddIPAddress(iplocal, ep.Address.GetAddressBytes()));
+                        lock (ReciveData) ReciveData.Add(AddIPAddress(iplocal, ep.Address.GetAddressBytes()));
                     }
                     else
                     {
@@ -80,10 +80,14 @@ namespace LedCommunication
                         LedCommUDP.ReadStatus = status;
 
                         LedCommUDP.panel.Status = status;
-                        ReciveData.Add(buffer);
+                        lock (ReciveData) ReciveData.Add(buffer);
                     }
                     
                 }
+            }
+            catch (SocketException)
+            {
+                try { uc.BeginReceive(new AsyncCallback(new UDPReceive().Get), uc); } catch { }
             }
             catch (Exception)
             {

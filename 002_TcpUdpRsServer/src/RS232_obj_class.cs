@@ -110,6 +110,11 @@ namespace TcpUdpRsServer
 
 
                 }
+                else
+                {
+                    Reset_func("版本字节不正确");
+                    return rs232_recv_buf_over(comport, bt, buf);
+                }
             }
             else if (rbuf_true_len == 0 && buf.Length >= 2)
             {
@@ -146,7 +151,7 @@ namespace TcpUdpRsServer
                                 }
                             }
                         }
-
+                        break;
                     }
                 }
             }

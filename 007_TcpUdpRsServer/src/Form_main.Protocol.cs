@@ -262,8 +262,7 @@ namespace TcpUdpRsServer
                 MessageBox.Show("请输入存在的文件名");
                 return;
             }
-            add_request(LedCmdType.Send_Display_Data, File.ReadAllBytes(textBox_filename.Text.Trim()));
-            if (rs_link.Last != null)
+            if (add_request(LedCmdType.Send_Display_Data, File.ReadAllBytes(textBox_filename.Text.Trim())) && rs_link.Last != null)
                 rs_link.Last.Value.filename = textBox_filename.Text.Trim();
         }
 
@@ -384,14 +383,15 @@ namespace TcpUdpRsServer
                     {
                         if (wsrs.tci_ptr == null || wsrs.tci_ptr.is_died)
                         {
+                            TcpClient tc = new TcpClient();
                             try
                             {
-                                TcpClient tc = new TcpClient();
                                 tc.Connect(wsrs.di_ptr.ip, wsrs.di_ptr.port);
                                 wsrs.tci_ptr = add_tcp(tc, false);
                             }
                             catch (Exception ex)
                             {
+                                tc.Close();
                                 set_error(wsrs, "TCP连接失败: " + ex.Message, RETURN_RESULT_STATE.FAILED);
                                 break;
                             }
@@ -567,7 +567,8 @@ namespace TcpUdpRsServer
         {
             RS232_obj_class rs = new RS232_obj_class();
             rs.set_callback_formptr(this, rs232_recv_callback);
-            rs232_obj = rs;
+            if (rs232_obj == null)
+                rs232_obj = rs;             //串口请求进行中时不替换它的串口
             foreach (string port in ports)
             {
                 foreach (int bt in COM_BAUD_LIST)

@@ -40,18 +40,30 @@ namespace TcpUdpRsServer
                 tc = l.EndAcceptTcpClient(ar);
                 l.BeginAcceptTcpClient(tcp_accept_callback, l);
             }
+            catch (SocketException)
+            {
+                try { l.BeginAcceptTcpClient(tcp_accept_callback, l); } catch (Exception) { }     //侦听仍开着时继续接受
+                return;
+            }
             catch (Exception)
             {
                 return;                 //侦听已关闭
             }
-            IPEndPoint ep = (IPEndPoint)tc.Client.RemoteEndPoint;
-            if (!count_connect(ep.Address.ToString()))
+            try
             {
-                tc.Close();
-                add_list(listBox_RecvHistory, "拒绝连接(连接过于频繁): " + ep);
-                return;
+                IPEndPoint ep = (IPEndPoint)tc.Client.RemoteEndPoint;
+                if (!count_connect(ep.Address.ToString()))
+                {
+                    tc.Close();
+                    add_list(listBox_RecvHistory, "拒绝连接(连接过于频繁): " + ep);
+                    return;
+                }
+                add_tcp(tc, true);
             }
-            add_tcp(tc, true);
+            catch (Exception)
+            {
+                tc.Close();             //对方已断开
+            }
         }
 
         //入站安全性检测: 统计每个远端IP在检测间隔内的连接次数, 过多时拒绝
@@ -264,10 +276,11 @@ namespace TcpUdpRsServer
         void udp_send(IPAddress ip, string kind)
         {
             byte[] buf = get_send_bytes();
-            IPEndPoint ep = new IPEndPoint(ip, get_port());
+            IPEndPoint ep = null;
             UdpClient u = new UdpClient(AddressFamily.InterNetwork);
             try
             {
+                ep = new IPEndPoint(ip, get_port());
                 u.EnableBroadcast = true;
                 u.Send(buf, buf.Length, ep);
             }

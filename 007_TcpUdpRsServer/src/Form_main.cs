@@ -349,6 +349,7 @@ namespace TcpUdpRsServer
             }
             else if (wsrs.send_buf_list != null)
             {
+                wsrs.send_buf_list = new List<byte[]>(wsrs.send_buf_list);     //prev_byteArray_list 仍保留带前缀的封包
                 for (int nn = 0; nn < wsrs.send_buf_list.Count; nn++)
                 {
                     byte[] pack_one = wsrs.send_buf_list[nn];

@@ -15,7 +15,7 @@ namespace LedEditorStub
 {
     static class Program
     {
-        // LedEditorStub.exe [-intl] "cmd=0x17;pid=LED-C16;ip=127.0.0.1;port=58258[;mode=udp|tcp|comport;mac=HEX12;pwd=P;newpwd=N;com=/dev/ttyUSB9;bt=115200;order=N]" ...
+        // LedEditorStub.exe [-intl] "cmd=0x17;pid=LED-C16;ip=127.0.0.1;port=58258[;mode=udp|tcp|comport;mac=HEX12;pwd=P;newpwd=N;com=/dev/ttyUSB9;bt=115200;order=N;file=PATH]" ...
         static int Main(string[] args)
         {
             bool intl = Array.IndexOf(args, "-intl") >= 0;
@@ -64,6 +64,8 @@ namespace LedEditorStub
                 w.cmd_order = kv.TryGetValue("order", out v) ? long.Parse(v) : order++;
                 if (kv.TryGetValue("newpwd", out v))
                     w.send_data_struct_obj_ptr = new LedModel.Password.LedUserPassword { SourcePassword = w.di_ptr.password, DestinationPassword = v };
+                if (kv.TryGetValue("file", out v))
+                    w.send_data_struct_obj_ptr = System.IO.File.ReadAllBytes(v);
                 Interlocked.Increment(ref left);
                 server.SendObject(w);
                 Console.WriteLine("sent order {0} cmd 0x{1:X2} to {2}", w.cmd_order, w.cmd_id, w.product_id);
