@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -34,20 +35,28 @@ namespace LedTests
             Assert.Equal("1521", LedDataSourceFactory.CreatePort(LedDataSourceType.Oracle));
             Assert.StartsWith("Data Source=db,1433;", string.Format(LedDataSourceFactory.CreateConnectionString(LedDataSourceType.SQLServer), "db", 1433, "d", "u", "p"));
             Assert.Contains("(HOST = db)(PORT = 1521)", string.Format(LedDataSourceFactory.CreateConnectionString(LedDataSourceType.Oracle), "db", 1521, "d", "u", "p"));
-            Assert.IsType<LedModel.DataSource.Client.LedSQLServerClient>(LedDataSourceFactory.CreateClient(LedDataSourceType.SQLServer, "Data Source=127.0.0.1,1;Connect Timeout=1"));
-            // no Oracle provider on this machine: the client swallows the error as it was written to
-            Assert.Equal(0, LedDataSourceFactory.CreateClient(LedDataSourceType.Oracle, "Provider=none;").ExecuteSql("select 1"));
+            // no SQL Server on this machine and no Oracle provider: each call says it failed
+            LedModel.DataSource.Client.LedIClient sql = LedDataSourceFactory.CreateClient(LedDataSourceType.SQLServer, "Data Source=127.0.0.1,1;Connect Timeout=1");
+            Assert.IsType<LedModel.DataSource.Client.LedSQLServerClient>(sql);
+            Assert.Null(sql.ExecuteDataTable("select 1"));
+            Assert.Equal(-1, sql.ExecuteSql("select 1"));
+            LedModel.DataSource.Client.LedIClient oracle = LedDataSourceFactory.CreateClient(LedDataSourceType.Oracle, "Provider=none;");
+            Assert.Equal(-1, oracle.ExecuteSql("select 1"));
+            Assert.Null(oracle.ExecuteDataTable("select 1"));
+            Assert.Equal("error", oracle.ExecuteDataReader("select 1"));
 
             string cs = string.Format(LedDataSourceFactory.CreateConnectionString(LedDataSourceType.MySQL), "127.0.0.1", LedDataSourceFactory.CreatePort(LedDataSourceType.MySQL), "ledtest", "led", "led");
-            Func<LedModel.DataSource.Client.LedIClient> client = () => LedDataSourceFactory.CreateClient(LedDataSourceType.MySQL, cs);
-            client().ExecuteSql("drop table if exists t_led");
-            client().ExecuteSql("create table t_led (id int primary key, txt varchar(32))");
-            Assert.Equal(2, client().ExecuteSql("insert into t_led values (1, '屏一'), (2, 'two')"));
-            Assert.Equal("屏一", client().ExecuteDataReader("select txt from t_led where id = 1"));
-            DataTable dt = client().ExecuteDataTable("select * from t_led order by id");
+            LedModel.DataSource.Client.LedIClient client = LedDataSourceFactory.CreateClient(LedDataSourceType.MySQL, cs);   // one client, several calls
+            client.ExecuteSql("drop table if exists t_led");
+            client.ExecuteSql("create table t_led (id int primary key, txt varchar(32))");
+            Assert.Equal(2, client.ExecuteSql("insert into t_led values (1, '屏一'), (2, 'two')"));
+            Assert.Equal("屏一", client.ExecuteDataReader("select txt from t_led where id = 1"));
+            DataTable dt = client.ExecuteDataTable("select * from t_led order by id");
             Assert.Equal(2, dt.Rows.Count);
             Assert.Equal("two", dt.Rows[1]["txt"]);
-            Assert.Equal("error", client().ExecuteDataReader("select * from no_such_table"));
+            Assert.Equal("error", client.ExecuteDataReader("select * from no_such_table"));
+            Assert.Equal(-1, client.ExecuteSql("insert into no_such_table values (1)"));
+            Assert.Null(client.ExecuteDataTable("select * from no_such_table"));
         }
 
         [Fact]
@@ -62,10 +71,10 @@ namespace LedTests
             Assert.Equal("flash", a2.Name);
             Assert.Equal(3, a2.Kerning);
 
-            LedSensitiveWord w = new LedSensitiveWord { Enabled = true, WordEntry = "abc|def" };
+            LedSensitiveWord w = new LedSensitiveWord { Enabled = true, WordEntry = "abc|<d&e>" };
             LedSensitiveWord w2 = LedSensitiveWord.ParseXml(Node(w.ToXml()));
             Assert.True(w2.Enabled);
-            Assert.Equal("abc|def", w2.WordEntry);
+            Assert.Equal("abc|<d&e>", w2.WordEntry);
         }
 
         [Fact]
@@ -102,6 +111,15 @@ namespace LedTests
             LedRoutingSetting back = new LedRoutingSetting();
             back.SetData(data);
             Assert.Equal(data, back.GetData());
+            foreach (int routing in new[] { 24, 27, 28, 29 })
+            {
+                LedRoutingSetting p = new LedRoutingSetting { ScanTypeIndex = 4, RoutingIndex = routing };
+                p.DefaultSetting();
+                Assert.Equal(new byte[] { 14, 13, 11, 7 }, p.GetData().Skip(68).Take(4));     // one line-select code per scan row
+            }
+            LedRoutingSetting r15 = new LedRoutingSetting { ScanTypeIndex = 4, RoutingIndex = 15 };
+            r15.DefaultSetting();
+            Assert.Equal(new byte[] { 0, 1, 8, 9, 16, 17, 24, 25 }, r15.GetData().Skip(4).Take(8).OrderBy(x => x));   // each column once
 
             LedLuminance lum = new LedLuminance { LuminanceType = 1, ManualLuminance = 9, Hour1 = 7, Luminance8 = 3 };
             byte[] lv = lum.GetValue();

@@ -306,7 +306,8 @@ namespace LedModel
                 }
             }
 
-            SelectedContent.Dispose();
+            if (SelectedContent != null)
+                SelectedContent.Dispose();
             SelectedContent = null;
 
             SelectedIndex = -1;

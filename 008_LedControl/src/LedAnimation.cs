@@ -97,6 +97,8 @@ namespace LedControl
             Graphics pGraphics = Graphics.FromImage(pBitmap);
             Bitmap pbitmap = LedGraphics.LedDraw.GetStringToBitmap(mar_Animation.MovieString, mar_Animation.Font, mar_Animation.MovieColor1);
             pGraphics.DrawImage(pbitmap, new Point(0, (pBitmap.Height - pbitmap.Height) / 2));
+            pGraphics.Dispose();
+            pbitmap.Dispose();
             LastDrawing = pBitmap;
             return (Bitmap)pBitmap;
         }

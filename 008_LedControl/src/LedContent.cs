@@ -438,6 +438,7 @@ namespace LedControl
             pGraphics = Graphics.FromImage(pBitmap);
             //清除整个绘图面并以黑色填充
             pGraphics.Clear(Color.Black);           
+            pGraphics.Dispose();
             return pBitmap;
         }
 
@@ -460,6 +461,7 @@ namespace LedControl
                 graph.DrawImage(pBit, new Rectangle(0, 0, ret.Width, ret.Height), new Rectangle(0, 0, pBit.Width, pBit.Height), GraphicsUnit.Pixel);
                 if (pZoon < 3)//3倍以下不加网格
                 {
+                    graph.Dispose();
                     return ret;
                 }
                 int zoonInt = (int)pZoon;
@@ -473,6 +475,7 @@ namespace LedControl
                 }
                 graph.DrawLine(graypen, ret.Width - 1, 0, ret.Width, ret.Height);
                 graph.DrawLine(graypen, 0, ret.Height, ret.Width, ret.Height);
+                graph.Dispose();
                 return ret;
             }
             catch

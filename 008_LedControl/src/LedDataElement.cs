@@ -158,6 +158,7 @@ namespace LedControl
                         Bitmap newBitmap = new Bitmap(maxWidth, height);
                         Graphics g = Graphics.FromImage(newBitmap);
                         g.DrawImage(tempBitmap, new Point((maxWidth - tempBitmap.Width) / 2, 0));
+                        g.Dispose();
                         pBitmapList[i] = newBitmap;
                     }
                 }
@@ -266,6 +267,7 @@ namespace LedControl
                             result.Add(b[j]);
                         }
                     }
+                    bmp.Dispose();
                 }
             }
             else

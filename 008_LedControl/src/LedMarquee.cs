@@ -116,6 +116,7 @@ namespace LedControl
             catch
             {
             }
+            g.Dispose();
             return roBit;
         }
 

@@ -144,7 +144,7 @@ namespace LedControl
 
                 s += d.Millisecond.ToString("D3");
 
-                var ra = new Random(999999999);
+                var ra = new Random(Guid.NewGuid().GetHashCode());
                 s += ra.Next(0, 999999999).ToString();
 
                 return s;
@@ -399,7 +399,7 @@ namespace LedControl
                         pBit.Dispose();
                         return pagenum;
                     }
-                    nowWidth = 0;
+                    nowWidth -= width;
                     nowx += pSize.Width; //每次横向上x坐标边界范围+pSize.Width
                 }
 

@@ -417,7 +417,7 @@ namespace LedControl
                 dataDirection = 0;
                 rowOrder = 0;
                 unitWidth = 16;
-                unitData[0] = 16; unitData[1] = 8; unitData[2] = 8; unitData[3] = 8; unitData[4] = 1; unitData[5] = 9;
+                unitData[0] = 16; unitData[1] = 8; unitData[2] = 0; unitData[3] = 8; unitData[4] = 1; unitData[5] = 9;
                 unitData[6] = 16; unitData[7] = 24; unitData[8] = 17; unitData[9] = 25;
                 abcdData[0] = 0; abcdData[1] = 1; abcdData[2] = 2; abcdData[3] = 3;
             }
@@ -574,7 +574,7 @@ namespace LedControl
                 rowOrder = 0;
                 unitWidth = 8;
                 unitData[0] = 8; unitData[1] = 2; unitData[2] = 0; unitData[3] = 4;
-                abcdData[0] = 14; abcdData[1] = 13; abcdData[2] = 11; abcdData[3] = 11;
+                abcdData[0] = 14; abcdData[1] = 13; abcdData[2] = 11; abcdData[3] = 7;
             }
             else if (ScanTypeIndex == 4 && routingIndex == 25)
             {
@@ -624,7 +624,7 @@ namespace LedControl
                 unitWidth = 16;
                 unitData[0] = 16; unitData[1] = 4; unitData[2] = 0;
                 unitData[3] = 1; unitData[4] = 8; unitData[5] = 9;
-                abcdData[0] = 14; abcdData[1] = 13; abcdData[2] = 11; abcdData[3] = 11;
+                abcdData[0] = 14; abcdData[1] = 13; abcdData[2] = 11; abcdData[3] = 7;
             }
             else if (ScanTypeIndex == 4 && routingIndex == 28)
             {
@@ -641,7 +641,7 @@ namespace LedControl
                 rowOrder = 0;
                 unitWidth = 8;
                 unitData[0] = 8; unitData[1] = 4; unitData[2] = 12; unitData[3] = 8; unitData[4] = 4; unitData[5] = 0;
-                abcdData[0] = 14; abcdData[1] = 13; abcdData[2] = 11; abcdData[3] = 11;
+                abcdData[0] = 14; abcdData[1] = 13; abcdData[2] = 11; abcdData[3] = 7;
             }
             else if (ScanTypeIndex == 4 && routingIndex == 29)
             {
@@ -657,7 +657,7 @@ namespace LedControl
                 rowOrder = 0;
                 unitWidth = 8;
                 unitData[0] = 8; unitData[1] = 4; unitData[2] = 0; unitData[3] = 4; unitData[4] = 8; unitData[5] = 12;
-                abcdData[0] = 14; abcdData[1] = 13; abcdData[2] = 11; abcdData[3] = 11;
+                abcdData[0] = 14; abcdData[1] = 13; abcdData[2] = 11; abcdData[3] = 7;
             }
             else if (ScanTypeIndex == 4 && routingIndex == 30)
             {

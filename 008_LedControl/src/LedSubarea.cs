@@ -77,6 +77,7 @@ namespace LedControl
                                     Bitmap result = LedSystemConst.DrawBorder(this.Edge.LedEdgeBmpData, size);
                                     Graphics g = Graphics.FromImage(result);
                                     g.DrawImage(value, new Rectangle(Edge.Height, Edge.Height, value.Width, value.Height));
+                                    g.Dispose();
                                     lastDrawing = result;
                                     break;
                                 }
@@ -101,7 +102,7 @@ namespace LedControl
         {
             get
             {
-                Rectangle result = new Rectangle(x, y, width, height);
+                Rectangle result = new Rectangle(x, y, Width, Height);
                 return result;
             }
         }
@@ -315,6 +316,7 @@ namespace LedControl
         {
             width = 32;
             height = 16;
+            size = new Size(width, height);
             content = new LedMarquee();
             content.Parent = this;
         }

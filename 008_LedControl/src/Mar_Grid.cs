@@ -51,9 +51,10 @@ namespace LedControl
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                StreamReader sr = new StreamReader(LedSystemConst.NowPanelPath + this.ID + "Marquee_Grid" + ".zhc");
-                bmpList = (IList<Bitmap>)bf.Deserialize(sr.BaseStream);
-                sr.Dispose();
+                using (StreamReader sr = new StreamReader(LedSystemConst.NowPanelPath + this.ID + "Marquee_Grid" + ".zhc"))
+                {
+                    bmpList = (IList<Bitmap>)bf.Deserialize(sr.BaseStream);
+                }
             }
             catch
             {
@@ -68,9 +69,10 @@ namespace LedControl
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                StreamWriter sw = new StreamWriter(LedSystemConst.NowPanelPath + this.ID + "Marquee_Grid" + ".zhc");
-                bf.Serialize(sw.BaseStream, bmpList);
-                sw.Dispose();
+                using (StreamWriter sw = new StreamWriter(LedSystemConst.NowPanelPath + this.ID + "Marquee_Grid" + ".zhc"))
+                {
+                    bf.Serialize(sw.BaseStream, bmpList);
+                }
                 for (int i = 0; i < bmpList.Count; i++)
                 {
                     bmpList[i].Dispose();
@@ -653,8 +655,8 @@ namespace LedControl
                                 }
                                 else if (leftMove < __tmpP.X || _nn1 < __tmpP.Y)
                                 {
-                                    ScreenRect = new Rectangle(__tmpP.X - leftMove, __tmpP.Y - _nn1, inter.Width, inter.Height);
-                                    TextRect = new Rectangle(0, 0, inter.Width, inter.Height);
+                                    ScreenRect = new Rectangle(inter.X - leftMove, inter.Y - _nn1, inter.Width, inter.Height);
+                                    TextRect = new Rectangle(inter.X - __tmpP.X, inter.Y - __tmpP.Y, inter.Width, inter.Height);
                                 }
 
                                 if (ScreenRect != Rectangle.Empty && TextRect != Rectangle.Empty)

@@ -101,6 +101,8 @@ namespace LedControl
 
             g.DrawImage(img, new Rectangle(0, 0, TempBmp.Width, TempBmp.Height),
                 new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
+            g.Dispose();
+            img.Dispose();
 
             BitData = (Bitmap)TempBmp.Clone();
             TotalPage = 1;

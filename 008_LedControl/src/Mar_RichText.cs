@@ -67,7 +67,8 @@ namespace LedControl
                 catch (System.Exception)
                 {
                     RichTextBox temp = new RichTextBox();
-                    temp.SaveFile(LedSystemConst.NowPanelPath + FileName);
+                    if (!File.Exists(LedSystemConst.NowPanelPath + FileName))    //文件不在时才建一个空文档
+                        temp.SaveFile(LedSystemConst.NowPanelPath + FileName);
                     rt.LoadFile(LedSystemConst.NowPanelPath + FileName);
                 }
                 rt.Select(0, 1);

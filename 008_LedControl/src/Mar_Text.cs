@@ -189,6 +189,7 @@ namespace LedControl
             {
                 DrawWithSpace(rtb.Rtf);
             }
+            rtb.Dispose();
 
             if (NowPage >= TotalPage)
             {

@@ -137,6 +137,7 @@ namespace LedControl
                 case RtfLineMode.VerticalContinuous: bmps = GetTextBitmapList(rtfPrinter.Text, font, PageSet.PageSize, PageSet.BackColor, rtfPrinter.SelectionColor, used_color, wordSpace, isRotate, PageSet.OffsetY, PageSet.StretchY, 1, ref NowPage, !NotCompleteDraw, ref AllWidth); break;
                 default: break;
             }
+            rtfPrinter.Dispose();
             //将生成的多个Bmp写入文件
 
             if (bmps.Count > 0)
@@ -651,7 +652,7 @@ namespace LedControl
                     }
                     list.Add(new object[] {
                                             new Point((size.Width - basicWidth) / 2, basicMaxHeight),
-                                            new Size(basicWidth,strLen),
+                                            new Size(basicWidth,mHeight),
                                             text.Substring(start,i-start+1)
                                 }
                     );

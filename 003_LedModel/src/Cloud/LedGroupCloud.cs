@@ -77,7 +77,7 @@ namespace LedModel.Cloud
             xml.AppendLine("<GroupCloud>");
             xml.AppendLine("<ID>" + ID + "</ID>");
             xml.AppendLine("<Name>" + LedCommon.CharacterEscape(Name) + "</Name>");
-            xml.AppendLine("<Description>" + Description + "</Description>");
+            xml.AppendLine("<Description>" + LedCommon.CharacterEscape(Description) + "</Description>");
             xml.AppendLine("<CreationMethod>" + (int)CreationMethod + "</CreationMethod>");
             xml.AppendLine("<SelectedIndex>" + SelectedIndex + "</SelectedIndex>");
             foreach (LedGroup subgroup in Subgroups)
@@ -126,7 +126,7 @@ namespace LedModel.Cloud
                         group.Name = LedCommon.CharacterUnescape(value);
                         break;
                     case "Description":
-                        group.Description = value;
+                        group.Description = LedCommon.CharacterUnescape(value);
                         break;
                     case "CreationMethod":
                         group.CreationMethod = (LedCreationMethod)int.Parse(value);

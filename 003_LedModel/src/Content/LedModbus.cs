@@ -568,7 +568,14 @@ namespace LedModel.Content
             Font.Copy(modbus.Font);
             ForeColor = modbus.ForeColor;
             ModbusBackground.Copy(modbus.ModbusBackground);
+            ModbusPrefix.Copy(modbus.ModbusPrefix);
             ModbusSuffix.Copy(modbus.ModbusSuffix);
+            ModbusValue.valueType = modbus.ModbusValue.valueType;
+            ModbusValue.valueBytes = modbus.ModbusValue.valueBytes;
+            ModbusValue.signed = modbus.ModbusValue.signed;
+            modbusAddr = modbus.modbusAddr;
+            regAddr = modbus.regAddr;
+            devMaster = modbus.devMaster;
         }
 
         #endregion
@@ -627,7 +634,8 @@ namespace LedModel.Content
         {
             try
             {
-                string dir = GetSaveDirectory() + ID;
+                string dir = GetSaveDirectory();
+                if (!string.IsNullOrEmpty(dir)) dir += ID;
 
                 base.Dispose();
 
@@ -649,7 +657,7 @@ namespace LedModel.Content
                 if (ModbusPrefix != null)
                 {
                     ModbusPrefix.Dispose();
-                    ModbusPrefix = null;
+                    modbusPrefix = null;
                 }
                 if (ModbusValue != null)
                 {
@@ -659,7 +667,7 @@ namespace LedModel.Content
                 if (ModbusSuffix != null)
                 {
                     ModbusSuffix.Dispose();
-                    ModbusSuffix = null;
+                    modbusSuffix = null;
                 }
 
                 if (bmpModbusBackground != null)

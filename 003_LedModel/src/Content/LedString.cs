@@ -400,8 +400,8 @@ namespace LedModel.Content
             this.StringEncoding = src.StringEncoding;
             this.Font.Copy(src.Font);
             this.ForeColor = src.ForeColor;
-            this.NumberCount = src.NumberCount;
-            this.EachNumber = src.EachNumber;
+            this.numberCount = src.numberCount;
+            this.eachNumber = src.eachNumber;
 
             this.StringBackground.Copy(src.StringBackground);
         }

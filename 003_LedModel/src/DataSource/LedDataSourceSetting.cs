@@ -80,7 +80,7 @@ namespace LedModel.DataSource
             {
                 builder.AppendLine(this.DataSource.ToXml(true));
             }
-            builder.AppendLine("<CommandText>" + this.CommandText + "</CommandText>");
+            builder.AppendLine("<CommandText>" + LedCommon.CharacterEscape(this.CommandText) + "</CommandText>");
             builder.AppendLine("<Interval>" + this.Interval + "</Interval>");
             builder.AppendLine("</DataSourceSetting>");
             return builder.ToString();
@@ -107,7 +107,7 @@ namespace LedModel.DataSource
                             dataSourceSetting.DataSource = LedDataSource.ParseXml(child);
                             break;
                         case "CommandText":
-                            dataSourceSetting.CommandText = propertyValue;
+                            dataSourceSetting.CommandText = LedCommon.CharacterUnescape(propertyValue);
                             break;
                         case "Interval":
                             dataSourceSetting.Interval = int.Parse(propertyValue);

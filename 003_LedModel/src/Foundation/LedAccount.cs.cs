@@ -54,8 +54,8 @@ namespace LedModel.Foundation
         {
             StringBuilder s = new StringBuilder();
             s.AppendLine("<Account>");
-            s.AppendLine("<UserName>" + this.UserName + "</UserName>");
-            s.AppendLine("<NickName>" + this.NickName + "</NickName>");
+            s.AppendLine("<UserName>" + LedCommon.CharacterEscape(this.UserName) + "</UserName>");
+            s.AppendLine("<NickName>" + LedCommon.CharacterEscape(this.NickName) + "</NickName>");
             s.AppendLine("</Account>");
             return s.ToString();
         }
@@ -72,10 +72,10 @@ namespace LedModel.Foundation
                     switch (key)
                     {
                         case "UserName":
-                            account.UserName = value;
+                            account.UserName = LedCommon.CharacterUnescape(value);
                             break;
                         case "NickName":
-                            account.NickName = value;
+                            account.NickName = LedCommon.CharacterUnescape(value);
                             break;
                     }
                     child = child.NextSibling;

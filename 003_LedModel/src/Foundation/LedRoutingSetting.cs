@@ -406,8 +406,10 @@ namespace LedModel.Foundation
             this.RowOrder = routingSetting.RowOrder;
             this.TypeDescription = routingSetting.TypeDescription;
             this.DataDirection = routingSetting.DataDirection;
+            this.UnitData.Clear();
             ((System.Collections.Generic.List<int>)this.UnitData).AddRange(routingSetting.UnitData);
             this.RGConnect = routingSetting.RGConnect;
+            this.ABCDData.Clear();
             ((System.Collections.Generic.List<byte>)this.ABCDData).AddRange(routingSetting.ABCDData);
             this.SettingFileName = routingSetting.SettingFileName;
         }

@@ -241,7 +241,9 @@ namespace LedModel.Foundation
             this.Font.Copy(stringLibrary.Font);
             this.stringEncoding = stringLibrary.stringEncoding;
             this.Zoom = stringLibrary.Zoom;
+            this.Couplet = stringLibrary.Couplet;
 
+            Encodings.Clear();
             for (int i = 0; i < stringLibrary.Encodings.Count; i++)
             {
                 LedModel.Encoding.LedEncoding newEn = null;
@@ -252,6 +254,10 @@ namespace LedModel.Foundation
                 else if (stringLibrary.Encodings[i].GetType() == typeof(LedModel.Encoding.LedEncodingGB2312))
                 {
                     newEn = new LedModel.Encoding.LedEncodingGB2312();
+                }
+                else if (stringLibrary.Encodings[i].GetType() == typeof(LedModel.Encoding.LedEncodingUnicode))
+                {
+                    newEn = new LedModel.Encoding.LedEncodingUnicode();
                 }
                 if (newEn != null)
                 {

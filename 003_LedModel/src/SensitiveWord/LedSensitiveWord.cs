@@ -35,7 +35,7 @@ namespace LedModel.SensitiveWord
 
             stb.AppendLine("<SensitiveWord>");
             stb.AppendLine("<Enabled>" + Convert.ToInt32(Enabled) + "</Enabled>");
-            stb.AppendLine("<WordEntry>" + WordEntry + "</WordEntry>"); 
+            stb.AppendLine("<WordEntry>" + System.Security.SecurityElement.Escape(WordEntry) + "</WordEntry>"); 
             stb.AppendLine("</SensitiveWord>");
 
             return stb.ToString();

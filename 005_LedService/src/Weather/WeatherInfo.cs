@@ -274,11 +274,11 @@ namespace LedService.Weather
         {
             if (string.IsNullOrEmpty(index)) return string.Empty;
             int colIndex = int.Parse(index);
-            if (colIndex > 2 && colIndex < 6)
+            if (colIndex > 2 && colIndex < 5)
             {
                 colIndex = 3;
             }
-            else if (colIndex >= 6)
+            else if (colIndex >= 5)
             {
                 colIndex = 4;
             }

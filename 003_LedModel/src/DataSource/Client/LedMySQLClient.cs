@@ -36,7 +36,6 @@ namespace LedModel.DataSource.Client
                 {
                     mysqlcon.Close();
                 }
-                mysqlcon = null;
             }
             catch { }
         }
@@ -44,7 +43,7 @@ namespace LedModel.DataSource.Client
         /// LEDMySQL连接 执行DATATABLE  
         /// </summary>
         /// <param name="strSql">string strSql sql语句</param>
-        /// <returns>返回DataTable</returns>
+        /// <returns>返回DataTable，出错时返回null</returns>
         public System.Data.DataTable ExecuteDataTable(string strSql)
         {
             DataTable dt = new DataTable();
@@ -55,7 +54,9 @@ namespace LedModel.DataSource.Client
                 command.Fill(dt);
             }
             catch
-            { }
+            {
+                dt = null;
+            }
 
             return dt;
         }
@@ -63,7 +64,7 @@ namespace LedModel.DataSource.Client
         /// LEDMySQL连接 执行SQL并返回影响行数  
         /// </summary>
         /// <param name="strSql">string strSql sql语句</param>
-        /// <returns>返回影响行数</returns>
+        /// <returns>返回影响行数，出错时返回-1</returns>
         public int ExecuteSql(string strSql)
         {
             int intRows = 0;
@@ -80,6 +81,7 @@ namespace LedModel.DataSource.Client
             }
             catch
             {
+                intRows = -1;
                 Dispose();
             }
 

@@ -37,7 +37,6 @@ namespace LedModel.DataSource.Client
                 {
                     oraclecon.Close();
                 }
-                oraclecon = null;
             }
             catch { }
         }
@@ -46,7 +45,7 @@ namespace LedModel.DataSource.Client
         /// LEDOracle连接 执行DATATABLE  
         /// </summary>
         /// <param name="strSql">string strSql sql语句</param>
-        /// <returns>返回DataTable</returns>
+        /// <returns>返回DataTable，出错时返回null</returns>
         public System.Data.DataTable ExecuteDataTable(string strSql)
         {
             DataTable dt = new DataTable();
@@ -57,7 +56,9 @@ namespace LedModel.DataSource.Client
                 command.Fill(dt);
             }
             catch
-            { }
+            {
+                dt = null;
+            }
 
             return dt;
         }
@@ -66,7 +67,7 @@ namespace LedModel.DataSource.Client
         /// LEDOracle连接 执行SQL并返回影响行数  
         /// </summary>
         /// <param name="strSql">string strSql sql语句</param>
-        /// <returns>返回影响行数</returns>
+        /// <returns>返回影响行数，出错时返回-1</returns>
         public int ExecuteSql(string strSql)
         {
             int intRows = 0;
@@ -83,6 +84,7 @@ namespace LedModel.DataSource.Client
             }
             catch
             {
+                intRows = -1;
                 Dispose();
             }
 
@@ -114,6 +116,7 @@ namespace LedModel.DataSource.Client
             }
             catch
             {
+                strRes = "error";
                 Dispose();
             }
 

@@ -779,6 +779,7 @@ namespace LedModel.Element.Dial
                 {
                     g.DrawImage(text, point);
                 }
+                text.Dispose();
             }
 
             for (int i = 0; i < 60; i++)
@@ -805,6 +806,10 @@ namespace LedModel.Element.Dial
                 }
             }
 
+            tsntBrush.Dispose();
+            hourBrush.Dispose();
+            minuteBrush.Dispose();
+            g.Dispose();
             return scale;
         }
 

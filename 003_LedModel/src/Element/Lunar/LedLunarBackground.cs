@@ -335,6 +335,7 @@ namespace LedModel.Element.Lunar
             elementsFrame.Add(rectSolarTerm);
             elementsFrame.Add(rectSolarTermDay);
             elementsFrame.Add(rectSolarTermDescription);
+            g.Dispose();
             return bmp;
         }
 
@@ -518,7 +519,7 @@ namespace LedModel.Element.Lunar
             {
                 dayFrame.Location = new Point(width, 0);
                 String strDayColumn = LedCommonConst.LunarDays[LedCommon.GetLunarDay(dt) - 1];
-                bmpDay = LedGraphics.GetStringToBitmap(strDayColumn, font, monthProperty.ForeColor);
+                bmpDay = LedGraphics.GetStringToBitmap(strDayColumn, font, dayProperty.ForeColor);
                 width += bmpDay.Width;
                 height = bmpDay.Height;
                 dayFrame.Size = new Size(bmpDay.Width, bmpDay.Height);

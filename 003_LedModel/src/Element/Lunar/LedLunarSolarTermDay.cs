@@ -46,6 +46,10 @@ namespace LedModel.Element.Lunar
                 g = null;
                 bmptxt2 = null;
             }
+            else
+            {
+                g.Dispose();
+            }
         }
 
         /// <summary>

@@ -200,7 +200,7 @@ namespace LedModel.Element.Modbus
         {
             base.Copy(element);
 
-            Suffix = null;
+            Suffix = (element as LedModbusSuffix).Suffix;
         }
 
         #endregion
@@ -337,7 +337,7 @@ namespace LedModel.Element.Modbus
         {
             base.Copy(element);
 
-            Prefix = null;
+            Prefix = (element as LedModbusPrefix).Prefix;
         }
 
         #endregion

@@ -36,6 +36,7 @@ namespace LedModel.Element.Weather
             Bitmap bitmap = new Bitmap(Width, Height);
             Graphics graphics = Graphics.FromImage(bitmap);
             graphics.Clear(BackColor);
+            graphics.Dispose();
 
             pageCount = 1;
             width = 0;
@@ -743,6 +744,18 @@ namespace LedModel.Element.Weather
                     {
                         separatorFrame.Y = (Height / (itemCount == 0 ? 1 : itemCount) - separatorFrame.Height) / 2;
                     }
+                }
+
+                // 各元素位图只用于测量大小
+                foreach (Bitmap measured in new Bitmap[] { cityBitmap, meteorologyBitmap, temperatureBitmap, airQualityBitmap, windDirectionForceBitmap, sendibleTemperatureIndexBitmap, coldIndexBitmap, pollutionIndexBitmap, carwashIndexBitmap, airConditioningIndexBitmap, dressingIndexBitmap, ultravioletRayIndexBitmap, exerciseIndexBitmap, tomorrowBitmap, dayAfterTomorrowBitmap, separatorBitmap })
+                {
+                    if (measured != null)
+                        measured.Dispose();
+                }
+                if (disasterWarningLevelBitmaps != null)
+                {
+                    foreach (Bitmap measured in disasterWarningLevelBitmaps)
+                        measured.Dispose();
                 }
             }
 
