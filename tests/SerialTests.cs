@@ -26,7 +26,6 @@ namespace LedTests
                 Assert.True(FormHost.WaitFor(() => File.Exists("/dev/ttyUSB9") && File.Exists("/tmp/led_card_tty")));
                 card = new LedCard { UdpPort = 40030, TcpPort = 0, SerialPath = "/tmp/led_card_tty", Log = s => { } };
                 card.Start();
-                Form_main.Use_INTL();                       // the channels IpcTests leaves, whatever the order
                 using (FormHost h = new FormHost())
                 {
                     h.Click("button_comRS232_find_device");
@@ -46,7 +45,9 @@ namespace LedTests
                     byte[] content = Enumerable.Range(0, 2500).Select(i => (byte)(i * 7)).ToArray();
                     File.WriteAllBytes(path, content);
                     string file = "cmd=0x04;pid=LED-C16;mode=comport;com=/dev/ttyUSB9;order=9;file=" + path;
-                    string output = IpcTests.Editor("-intl", file, file);
+                    // on the channels the program uses now (IpcTests may have switched it to the international ones)
+                    string recv_id = (string)typeof(Form_main).GetField("ipc_recv_id", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+                    string output = recv_id.EndsWith("_INTL") ? IpcTests.Editor("-intl", file, file) : IpcTests.Editor(file, file);
                     File.Delete(path);
                     Assert.Equal(2, output.Split('\n').Count(l => l.Contains("order 9 cmd 0x04 LED-C16: SUCCESS")));
                     Assert.Equal(content, card.FileData);

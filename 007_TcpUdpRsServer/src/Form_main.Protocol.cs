@@ -590,6 +590,8 @@ namespace TcpUdpRsServer
                 }
             }
             cur_com_msg = null;
+            if (rs232_obj == rs)
+                rs232_obj = null;           //寻机的串口已关闭，下次寻机或请求再设
             bool is_stopped = com_find_thread == null;
             com_find_thread = null;
             add_list(listBox_recvList, is_stopped ? "串口寻机已结束" : "串口寻机完成，找到设备 " + com_found_list.Count + " 台");
