@@ -400,7 +400,13 @@ namespace LedModel
                     Contents = new List<LedContent>();
                 }
 
+                for (int i = 0; i < Contents.Count; i++)
+                {
+                    Contents[i].Dispose();
+                }
+
                 Contents.Clear();
+                SelectedContent = null;
 
                 for (int i = 0; i < subarea.Contents.Count; i++)
                 {

@@ -91,10 +91,19 @@ namespace LedControl
         {
             
             Bitmap TempBmp = new Bitmap(ContentSize.Width, ContentSize.Height);
+            if (sourceBitData != null)
+            {
+                sourceBitData.Dispose();
+            }
             sourceBitData = new Bitmap(LedSystemConst.NowPanelPath + FileName);
             if (ImageSetting.Opposite)
             {
+                Bitmap loaded = sourceBitData;
                 sourceBitData = LedSystemConst.Reverse(sourceBitData);
+                if (sourceBitData != loaded)
+                {
+                    loaded.Dispose();
+                }
             }
             Bitmap img = new Bitmap(sourceBitData);
             Graphics g = Graphics.FromImage(TempBmp);
