@@ -1,5 +1,6 @@
 using System.Net.Sockets;
 using System.Net;
+using LedModel.Const;
 
 namespace LedCommunication
 {
@@ -7,7 +8,7 @@ namespace LedCommunication
     {
         public LedCommEnthernet(string pIP, LedProtocol pLP)
         {
-            IPEndPoint ipep = new IPEndPoint(IPAddress.Any, 58258);
+            IPEndPoint ipep = new IPEndPoint(IPAddress.Any, LedCommunicationConst.UDPListenPort);
             Socket newsock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
         }
 

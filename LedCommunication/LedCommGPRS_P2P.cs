@@ -2,16 +2,17 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Collections.Generic;
+using LedModel.Const;
 
 namespace LedCommunication
 {
 	public class LedCommGPRS_P2P : CommBase
 	{
-        public static string GprsHoleServer = "203.0.113.10";
+        public static string GprsHoleServer = LedCommunicationConst.GPRSHoleServer;
 
-        public static int GprsHolePort = 9000;
-        public static int GprsHoleLocalPort = 58585;
-        private static UdpClient SendUPDClient;
+        public static int GprsHolePort = LedCommunicationConst.GPRSHoleServerPort;
+        public static int GprsHoleLocalPort = LedCommunicationConst.GPRSHoleLocalPort;
+        private static UdpClient SendUDPClient;
         private static IPEndPoint localIPEND;
         private static IPEndPoint serverIPEND;
         private static string targetDeviceCode;
@@ -27,21 +28,21 @@ namespace LedCommunication
 
         private bool MakeHoleWith(string pDeviceID)
         {
-            if (SendUPDClient == null)
+            if (SendUDPClient == null)
             {
                 serverIPEND = new IPEndPoint(IPAddress.Parse(GprsHoleServer), GprsHolePort);
                 localIPEND = new IPEndPoint(IPAddress.Any, GprsHoleLocalPort);
-                SendUPDClient = new UdpClient(localIPEND);
+                SendUDPClient = new UdpClient(localIPEND);
             }
 
-            SendUPDClient.BeginReceive(new AsyncCallback(new GPRSReceive().Get), SendUPDClient);
+            SendUDPClient.BeginReceive(new AsyncCallback(new GPRSReceive().Get), SendUDPClient);
             byte[] data=fromIDToBytes(pDeviceID);
-            byte[] SendData = PackgeHoleData(UDPHoleCommand.RequestConnect, data);
-            SendUPDClient.Send(SendData, SendData.Length, serverIPEND);
+            byte[] SendData = PackageHoleData(UDPHoleCommand.RequestConnect, data);
+            SendUDPClient.Send(SendData, SendData.Length, serverIPEND);
             return false;
         }
 
-        private byte[] PackgeHoleData(UDPHoleCommand pCommand, byte[] pData)
+        private byte[] PackageHoleData(UDPHoleCommand pCommand, byte[] pData)
         {
             IList<byte> newPackage = new List<byte>();
             newPackage.Add(Hole_Header);

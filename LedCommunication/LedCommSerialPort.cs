@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.IO;
 using System.IO.Ports;
+using LedModel.Const;
 
 namespace LedCommunication
 {
@@ -155,7 +156,7 @@ namespace LedCommunication
                         int startIndex = -1;
                         for (int i = 0; i < tempResponse.Length; i++)
                         {                        
-                            if (tempResponse.Length - i - 1 >= 15 && tempResponse[i] == 0x79 && tempResponse[i + 1] == 0x31 && tempResponse[i + 15] == 0xA5)
+                            if (tempResponse.Length - i - 1 >= 15 && tempResponse[i] == LedCommunicationConst.ProtocolReceiveHead && tempResponse[i + 1] == LedCommunicationConst.ProtocolVersion && tempResponse[i + 15] == LedCommunicationConst.ProtocolEnd)
                             {
                                 startIndex = i;
                                 break;
@@ -215,7 +216,7 @@ namespace LedCommunication
                     {
                         byte[] temp = new byte[length];
                         newSP.Read(temp, 0, length);
-                        if (temp[0] != 0x78)
+                        if (temp[0] != LedCommunicationConst.ProtocolSendHead)
                         {
                             foreach (byte b in temp)
                             {

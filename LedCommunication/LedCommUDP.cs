@@ -4,15 +4,16 @@ using System.Net.Sockets;
 using System.Collections.Generic;
 using System.Threading;
 using LedControl;
+using LedModel.Const;
 
 namespace LedCommunication
 {
     public class LedCommUDP : CommBase
     {
         public static LedPanel panel;
-        public const int listenPort = 58258;
-        public const int remotePort = 58258;
-        public const int sendPort = 28888;
+        public const int listenPort = LedCommunicationConst.UDPListenPort;
+        public const int remotePort = LedCommunicationConst.UDPRemotePort;
+        public const int sendPort = LedCommunicationConst.UDPLocalPort;
         IPEndPoint localEP;
         IPEndPoint remoteEP;
         public static IList<UdpClient> ReceiveUDPList = new List<UdpClient>();
@@ -225,7 +226,7 @@ namespace LedCommunication
         }
 
 
-        int GetFrameNumber=-999;
+        int LastReceiveFrameNumber=-999;
         override public bool SendByList()
         {
             StartReceive();
@@ -383,13 +384,13 @@ namespace LedCommunication
                     reciveDataList.Add(pData);
                     return true;
                 }
-                int temp = GetWaitFrameNumber(pData, 10);
+                int frameNumber = GetWaitFrameNumber(pData, 10);
                 byte currComm = pData[14];
-                if (temp == GetFrameNumber && LastReceiveCommand == currComm)
+                if (frameNumber == LastReceiveFrameNumber && LastReceiveCommand == currComm)
                 {
                     return false;
                 }
-                GetFrameNumber = temp;
+                LastReceiveFrameNumber = frameNumber;
                 LastReceiveCommand = currComm;
                 reciveDataList.Add(pData);
                 return true;

@@ -8,15 +8,16 @@ using System.IO;
 using System.Threading;
 using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
+using LedModel.Const;
 
 namespace LedCommunication
 {
     public class LedCommWifi : CommBase
     {
         #region 通信参数变量
-        public static string IP = "10.10.100.1";
-        public static int ServerPort = 8899;
-        public static int LocalPort = 60260;
+        public static string IP = LedCommunicationConst.WiFiServerIP;
+        public static int ServerPort = LedCommunicationConst.WiFiServerPort;
+        public static int LocalPort = LedCommunicationConst.WiFiLocalPort;
         public static bool isWriteLog = false;
         public static int ReciveTime = 10;
         public static int WaitTime = 500;
@@ -115,15 +116,14 @@ namespace LedCommunication
             {
                 so = (StateObject)ar.AsyncState;
                 step = 1;
-                Socket s1 = so.workSocket;
-                s = s1;
+                s = so.workSocket;
                 step = 2;
-                if (!s1.Connected)
+                if (!s.Connected)
                 {
                     return;
                 }
                 step = 3;
-                int iRead = s1.EndReceive(ar);
+                int iRead = s.EndReceive(ar);
                 step = 4;
                 if (iRead > 0)
                 {
@@ -146,7 +146,7 @@ namespace LedCommunication
                     }
                 }
                 step = 7;
-                s1.BeginReceive(so.buffer, 0, 1024, 0,
+                s.BeginReceive(so.buffer, 0, 1024, 0,
                                    new AsyncCallback(Read_Callback), so);
                 step = 8;
             }
@@ -214,11 +214,9 @@ namespace LedCommunication
             string strData = string.Empty;
             strData += pData.Count.ToString("D4");
             strData += "--";
-            int tem = 0;
             foreach (byte s in pData)
             {
                 strData += (s.ToString("X2") + " ");
-                tem++;
             }
             return strData;
         }
@@ -231,7 +229,7 @@ namespace LedCommunication
                 item.Add(pData[i]);
                 if (item.Count >= 13)
                 {
-                    if (VeryData(item))
+                    if (VerifyData(item))
                     {
                         byte[] dataByte = new byte[item.Count];
                         item.CopyTo(dataByte);
@@ -246,7 +244,7 @@ namespace LedCommunication
             }
             return dataList;
         }
-        private static bool VeryData(List<byte> pData)
+        private static bool VerifyData(List<byte> pData)
         {
             int xor = 0;
             for (int i = 0; i < pData.Count - 2; i++)

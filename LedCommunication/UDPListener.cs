@@ -13,10 +13,6 @@ namespace LedCommunication
         {
             bool done = false;
 
-            Encoding ASCII = Encoding.ASCII;
-
-            Encoding UL = Encoding.Unicode;
-
             UdpClient listener = new UdpClient(listenPort);
             IPEndPoint groupEP = null;
 

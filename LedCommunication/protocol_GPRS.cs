@@ -1,103 +1,101 @@
-// LedCommunication.protocol_GPRS
 using System;
 using System.Collections.Generic;
+using LedModel.Const;
 
 namespace LedCommunication
 {
 	public class protocol_GPRS
 	{
-		public static byte[] GPRS_Panel_Data(byte[] pData, byte pCMD, int lenth, int FramCount)
+		public static byte[] GPRS_Panel_Data(byte[] pData, byte pCMD, int length, int frameNumber)
 		{
-			IList<byte> list = new List<byte>();
-			list.Add(126);
-			list.Add((byte)(pCMD & 0xFF));
-			list.Add((byte)((lenth + 4) & 0xFF));
-			list.Add((byte)(((lenth + 4) >> 8) & 0xFF));
-			list.Add((byte)(FramCount & 0xFF));
-			list.Add((byte)((FramCount >> 8) & 0xFF));
-			list.Add((byte)((FramCount >> 16) & 0xFF));
-			list.Add((byte)((FramCount >> 24) & 0xFF));
+			IList<byte> package = new List<byte>();
+			package.Add(0x7E);
+			package.Add((byte)(pCMD & 0xFF));
+			package.Add((byte)((length + 4) & 0xFF));
+			package.Add((byte)(((length + 4) >> 8) & 0xFF));
+			package.Add((byte)(frameNumber & 0xFF));
+			package.Add((byte)((frameNumber >> 8) & 0xFF));
+			package.Add((byte)((frameNumber >> 16) & 0xFF));
+			package.Add((byte)((frameNumber >> 24) & 0xFF));
 			for (int i = 0; i < pData.Length; i++)
 			{
-				list.Add(pData[i]);
+				package.Add(pData[i]);
 			}
-			if (pData.Length < lenth)
+			if (pData.Length < length)
 			{
-				for (int j = 0; j < lenth - pData.Length; j++)
+				for (int j = 0; j < length - pData.Length; j++)
 				{
-					list.Add(0);
+					package.Add(0);
 				}
 			}
-			list.Add(0);
-			list.Add(0);
-			list.Add(0);
-			list.Add(0);
-			list.Add(0x5B);
-			byte[] array = new byte[list.Count];
-			list.CopyTo(array, 0);
-			return protocol_verification.CRC(array);
+			package.Add(0);
+			package.Add(0);
+			package.Add(0);
+			package.Add(0);
+			package.Add(0x5B);
+			byte[] packageBytes = new byte[package.Count];
+			package.CopyTo(packageBytes, 0);
+			return protocol_verification.CRC(packageBytes);
 		}
 
 		public static IList<byte[]> Send_Pack_GPRS(int Address, int pFrame, LedModel.Enum.LedCmdType Cmd_Type, object sendData, byte send_version)
 		{
-			IList<byte[]> list = new List<byte[]>();
-			IList<byte[]> list2 = new List<byte[]>();
+			IList<byte[]> frames = new List<byte[]>();
+			IList<byte[]> gprsFrames = new List<byte[]>();
 			try
 			{
 				switch (Cmd_Type)
 				{
 				case LedModel.Enum.LedCmdType.银屏系统工作模式设置:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏系统工作模式设置, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏系统工作模式设置, sendData, false, null, null, send_version);
 					break;
 				case LedModel.Enum.LedCmdType.银屏校正系数设置:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏校正系数设置, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏校正系数设置, sendData, false, null, null, send_version);
 					break;
 				case LedModel.Enum.LedCmdType.银屏显示数据包:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏显示数据包, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏显示数据包, sendData, false, null, null, send_version);
 					break;
 				case LedModel.Enum.LedCmdType.银屏屏规设置:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏屏规设置, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏屏规设置, sendData, false, null, null, send_version);
 					break;
 				case LedModel.Enum.LedCmdType.银屏工作指令设置:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏工作指令设置, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏工作指令设置, sendData, false, null, null, send_version);
 					break;
 				case LedModel.Enum.LedCmdType.银屏动态校准控制帧:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏动态校准控制帧, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏动态校准控制帧, sendData, false, null, null, send_version);
 					break;
 				case LedModel.Enum.LedCmdType.银屏退出启动设置:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏退出启动设置, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.银屏退出启动设置, sendData, false, null, null, send_version);
 					break;
 				case LedModel.Enum.LedCmdType.实时数据请求:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.实时数据请求, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.实时数据请求, sendData, false, null, null, send_version);
 					break;
 				case LedModel.Enum.LedCmdType.当前版本号请求:
-					list = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.当前版本号请求, sendData, false, null, null, send_version);
+					frames = protocol_single_cmd.Send_Pack(Address, pFrame, LedModel.Enum.LedCmdType.当前版本号请求, sendData, false, null, null, send_version);
 					break;
 				}
-				if (list.Count != 0)
+				if (frames.Count != 0)
 				{
-					if (list.Count == 1)
+					if (frames.Count == 1)
 					{
-						byte[] data = GPRS_Panel_Data(list[0], 7, 1039, 1);
-						list2.Add(data);
+						gprsFrames.Add(GPRS_Panel_Data(frames[0], 7, LedCommunicationConst.PackgeLength, 1));
 					}
 					else
 					{
-						int num = 0;
-						foreach (byte[] item in list)
+						int frameIndex = 0;
+						foreach (byte[] frame in frames)
 						{
-							byte[] data2 = GPRS_Panel_Data(item, 6, 1039, num + 1);
-							list2.Add(data2);
-							num++;
+							gprsFrames.Add(GPRS_Panel_Data(frame, 6, LedCommunicationConst.PackgeLength, frameIndex + 1));
+							frameIndex++;
 						}
 					}
-					return list2;
+					return gprsFrames;
 				}
-				return list2;
+				return gprsFrames;
 			}
 			catch (Exception)
 			{
-				return list2;
+				return gprsFrames;
 			}
 		}
 	}

@@ -1,4 +1,3 @@
-// LedCommunication.protocol_single_cmd
 using System;
 using System.Collections.Generic;
 using LedModel.Const;
