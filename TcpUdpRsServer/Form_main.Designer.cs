@@ -557,7 +557,7 @@ namespace TcpUdpRsServer
             this.button_WR_KEY.TabIndex = 31;
             this.button_WR_KEY.Text = "改写密码";
             this.button_WR_KEY.UseVisualStyleBackColor = true;
-            this.button_WR_KEY.Click += new System.EventHandler(this.button_pwd_Click_1);
+            this.button_WR_KEY.Click += new System.EventHandler(this.button_pwd_Click);
             // 
             // button_file
             // 
@@ -687,8 +687,8 @@ namespace TcpUdpRsServer
             this.Name = "Form_main";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "LED Control System TcpUdpRsServer V6";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form_main_FormClosing);
+            this.Load += new System.EventHandler(this.Form_main_Load);
             this.Shown += new System.EventHandler(this.Form_main_Shown);
             this.VisibleChanged += new System.EventHandler(this.Form_main_VisibleChanged);
             this.TABALL.ResumeLayout(false);

@@ -71,7 +71,7 @@ namespace TcpUdpRsServer
             ipc_send_id = ipc_send_id_intl;
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void Form_main_Load(object sender, EventArgs e)
         {
             comboBox_dest_ip.Items.Add("127.0.0.1");
             foreach (IPAddress ip in Dns.GetHostAddresses(Dns.GetHostName()))
@@ -117,7 +117,7 @@ namespace TcpUdpRsServer
                 refresh_connect_list();
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void Form_main_FormClosing(object sender, FormClosingEventArgs e)
         {
             is_closing = true;
             foreach (Timer t in new Timer[] { timer_GB, timer_attack_ck, timer_do_pending_cmd, timer_do_wait_RS_linkedList, timer_time_send })

@@ -242,7 +242,7 @@ namespace TcpUdpRsServer
             }
         }
 
-        private void button_pwd_Click_1(object sender, EventArgs e)
+        private void button_pwd_Click(object sender, EventArgs e)
         {
             if (textBox_new_pwd.Text == "")
             {

@@ -229,7 +229,7 @@ namespace TcpUdpRsServer
                     //如果是串口或蓝牙设备时就返回错误标志
                     if ((wsrs.di_ptr.cur_use_net_mode == (byte)DEV_NET_MODE.COMPORT) || (wsrs.di_ptr.device_sflag == DEVICE_SPECIFY_FLAG.BLUETOOTH))
                     {
-                        if (wsrs.cmd_id == 0x17)
+                        if (wsrs.cmd_id == (ushort)LedModel.Enum.LedCmdType.Read_Device_Parameter)
                         {
                             wsrs.cur_st = CUR_DO_STATE.ST_ERROR;
                             wsrs.er_message = "串口设备或WIFI卡不支持此命令：" + wsrs.product_id;
@@ -257,7 +257,7 @@ namespace TcpUdpRsServer
 
                     if (wsrs.cmd_order != this.prev_cmd_order)
                     {
-                        pack_ret = protocol_single_cmd.Send_Pack((int)wsrs.di_ptr.Rs485_Adr, 0, (LedModel.Enum.LedCmdType)UDP_CONNECT_PACK_CMD_ID, null, true, wsrs.di_ptr.MAC, wsrs.di_ptr.password, wsrs.di_ptr.firmware_comm_ver);
+                        pack_ret = protocol_single_cmd.Send_Pack(wsrs.di_ptr.Rs485_Adr, 0, (LedModel.Enum.LedCmdType)UDP_CONNECT_PACK_CMD_ID, null, true, wsrs.di_ptr.MAC, wsrs.di_ptr.password, wsrs.di_ptr.firmware_comm_ver);
                         if (pack_ret != null)
                         {
                             if (pack_ret.Count == 1)
@@ -268,7 +268,7 @@ namespace TcpUdpRsServer
                             pack_ret = null;
                         }
 
-                        pack_ret = protocol_single_cmd.Send_Pack((int)wsrs.di_ptr.Rs485_Adr, 0, (LedModel.Enum.LedCmdType)wsrs.cmd_id, wsrs.send_data_struct_obj_ptr, true, wsrs.di_ptr.MAC, wsrs.di_ptr.password, wsrs.di_ptr.firmware_comm_ver);
+                        pack_ret = protocol_single_cmd.Send_Pack(wsrs.di_ptr.Rs485_Adr, 0, (LedModel.Enum.LedCmdType)wsrs.cmd_id, wsrs.send_data_struct_obj_ptr, true, wsrs.di_ptr.MAC, wsrs.di_ptr.password, wsrs.di_ptr.firmware_comm_ver);
 
                         if (pack_ret != null)
                         {
@@ -301,10 +301,10 @@ namespace TcpUdpRsServer
                             wsrs.send_buf_list = new List<byte[]>();
                             for (int nn = 0; nn < this.prev_byteArray_list.Count; nn++)
                             {
-                                byte[] xxbuf = new byte[this.prev_byteArray_list[nn].Length];
-                                Array.Copy(mac_pwd_pack_head, xxbuf, mac_pwd_pack_head.Length);
-                                Array.Copy(this.prev_byteArray_list[nn], mac_pwd_pack_head.Length, xxbuf, mac_pwd_pack_head.Length, this.prev_byteArray_list[nn].Length - mac_pwd_pack_head.Length);
-                                wsrs.send_buf_list.Add(xxbuf);
+                                byte[] new_pack = new byte[this.prev_byteArray_list[nn].Length];
+                                Array.Copy(mac_pwd_pack_head, new_pack, mac_pwd_pack_head.Length);
+                                Array.Copy(this.prev_byteArray_list[nn], mac_pwd_pack_head.Length, new_pack, mac_pwd_pack_head.Length, this.prev_byteArray_list[nn].Length - mac_pwd_pack_head.Length);
+                                wsrs.send_buf_list.Add(new_pack);
                             }
                         }
                         else
@@ -342,8 +342,8 @@ namespace TcpUdpRsServer
         {
             if (wsrs.send_buf != null)
             {
-                byte[] temp_pack = new byte[wsrs.send_buf.Length - 10];
-                Array.Copy(wsrs.send_buf, 10, temp_pack, 0, wsrs.send_buf.Length - 10);
+                byte[] temp_pack = new byte[wsrs.send_buf.Length - protocol_single_cmd.PREFIX_LEN];
+                Array.Copy(wsrs.send_buf, protocol_single_cmd.PREFIX_LEN, temp_pack, 0, wsrs.send_buf.Length - protocol_single_cmd.PREFIX_LEN);
                 wsrs.send_buf = null;
                 wsrs.send_buf = temp_pack;
             }
@@ -353,8 +353,8 @@ namespace TcpUdpRsServer
                 for (int nn = 0; nn < wsrs.send_buf_list.Count; nn++)
                 {
                     byte[] pack_one = wsrs.send_buf_list[nn];
-                    byte[] temp_pack = new byte[pack_one.Length - 10];
-                    Array.Copy(pack_one, 10, temp_pack, 0, pack_one.Length - 10);
+                    byte[] temp_pack = new byte[pack_one.Length - protocol_single_cmd.PREFIX_LEN];
+                    Array.Copy(pack_one, protocol_single_cmd.PREFIX_LEN, temp_pack, 0, pack_one.Length - protocol_single_cmd.PREFIX_LEN);
                     wsrs.send_buf_list[nn] = null;
                     wsrs.send_buf_list[nn] = temp_pack;
                 }//end for
