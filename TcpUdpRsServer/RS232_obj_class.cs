@@ -69,7 +69,7 @@ namespace TcpUdpRsServer
             bool is_recv_end_flag = false;
             if (rbuf_true_len == 0 && buf.Length == 1)
             {
-                if (buf[0] == 0x79)
+                if (buf[0] == LedCommunicationConst.ProtocolReceiveHead)
                 {
                     rbuf[0] = buf[0];
                     rbuf_true_len = 1;
@@ -85,9 +85,9 @@ namespace TcpUdpRsServer
 
                     if (rbuf_true_len >= (LenH+1))
                     {
-                        cur_data_N = (((int)(rbuf[LenH]) << 8) | (int)(rbuf[LenL]));
+                        cur_data_N = ((rbuf[LenH] << 8) | rbuf[LenL]);
                         cur_calc_total_len = cur_data_N + other_len_no_datalen;
-                        if (cur_data_N > 1024)
+                        if (cur_data_N > LedCommunicationConst.FrameLength)
                         {
                             Reset_func("实际读出的长度出错");
                             call_CB_async(comport, bt, null, true);
@@ -95,7 +95,7 @@ namespace TcpUdpRsServer
                         }
                         if (rbuf_true_len >= cur_calc_total_len)
                         {
-                            if (rbuf[cur_calc_total_len - 1] == 0xA5)
+                            if (rbuf[cur_calc_total_len - 1] == LedCommunicationConst.ProtocolEnd)
                             {
                                 is_recv_end_flag = true;
                             }
@@ -121,7 +121,7 @@ namespace TcpUdpRsServer
                 int tmplen = buf.Length - 1;
                 for (int i = 0; i < tmplen; ++i)
                 {
-                    if (buf[i] == 0x79 && is_ver_byte_ok(buf[i + 1]))
+                    if (buf[i] == LedCommunicationConst.ProtocolReceiveHead && is_ver_byte_ok(buf[i + 1]))
                     {
                         int n = fit_len(0, buf.Length - i);
                         Array.Copy(buf, i, rbuf, 0, n);
@@ -129,9 +129,9 @@ namespace TcpUdpRsServer
 
                         if (rbuf_true_len >= (LenH + 1))
                         {
-                            cur_data_N = (((int)(rbuf[LenH]) << 8) | (int)(rbuf[LenL]));
+                            cur_data_N = ((rbuf[LenH] << 8) | rbuf[LenL]);
                             cur_calc_total_len = cur_data_N + other_len_no_datalen;
-                            if (cur_data_N > 1024)
+                            if (cur_data_N > LedCommunicationConst.FrameLength)
                             {
                                 Reset_func("实际读出的长度出错");
                                 call_CB_async(comport, bt, null, true);
@@ -139,7 +139,7 @@ namespace TcpUdpRsServer
                             }
                             if (rbuf_true_len >= cur_calc_total_len)
                             {
-                                if (rbuf[cur_calc_total_len - 1] == 0xA5)
+                                if (rbuf[cur_calc_total_len - 1] == LedCommunicationConst.ProtocolEnd)
                                 {
                                     is_recv_end_flag = true;
                                 }
@@ -163,9 +163,9 @@ namespace TcpUdpRsServer
 
                 if (rbuf_true_len >= (LenH + 1))
                 {
-                    cur_data_N = (((int)(rbuf[LenH]) << 8) | (int)(rbuf[LenL]));
+                    cur_data_N = ((rbuf[LenH] << 8) | rbuf[LenL]);
                     cur_calc_total_len = cur_data_N + other_len_no_datalen;
-                    if (cur_data_N > 1024)
+                    if (cur_data_N > LedCommunicationConst.FrameLength)
                     {
                         Reset_func("实际读出的长度出错");
                         call_CB_async(comport, bt, null, true);
@@ -173,7 +173,7 @@ namespace TcpUdpRsServer
                     }
                     if (rbuf_true_len >= cur_calc_total_len)
                     {
-                        if (rbuf[cur_calc_total_len - 1] == 0xA5)
+                        if (rbuf[cur_calc_total_len - 1] == LedCommunicationConst.ProtocolEnd)
                         {
                             is_recv_end_flag = true;
                         }
@@ -194,7 +194,7 @@ namespace TcpUdpRsServer
 
                 if (rbuf_true_len >= cur_calc_total_len)
                 {
-                    if (rbuf[cur_calc_total_len - 1] == 0xA5)
+                    if (rbuf[cur_calc_total_len - 1] == LedCommunicationConst.ProtocolEnd)
                     {
                         is_recv_end_flag = true;
                     }
@@ -222,10 +222,9 @@ namespace TcpUdpRsServer
         }
         void call_CB_async(string comport, string bt, byte[] return_buf, bool is_er_pack_flag)
         {
-            MethodInvoker mi = null;
             if (!is_no_set_callback_function)
             {
-                m_thisptr.BeginInvoke(mi = new MethodInvoker(() => { m_function(comport, bt, return_buf, is_er_pack_flag); }));
+                m_thisptr.BeginInvoke(new MethodInvoker(() => { m_function(comport, bt, return_buf, is_er_pack_flag); }));
             }
         }
     }
