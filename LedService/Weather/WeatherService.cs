@@ -64,24 +64,24 @@ namespace LedService.Weather
         /// <returns></returns>
         public IList<WeatherInfo> GetWeatherTriduum(string cityId)
         {
-            IList<WeatherInfo> weatherTowDays = new List<WeatherInfo>();
+            IList<WeatherInfo> weatherDays = new List<WeatherInfo>();
             WeatherAPI weatherAPI = new WeatherAPI();
 
             //判断是否有七天预报
             ResponseModel forecast7dData = HttpTool.ParseJson<ResponseModel>(weatherAPI.GetForecast7d(cityId));
-            if (forecast7dData == null || forecast7dData.code == CodeKey.Error) return weatherTowDays;
+            if (forecast7dData == null || forecast7dData.code == CodeKey.Error) return weatherDays;
 
             //判断是否有空气质量数据
             ResponseModel airData = HttpTool.ParseJson<ResponseModel>(weatherAPI.GetAir(cityId));
-            if (airData == null || airData.code == CodeKey.Error) return weatherTowDays;
+            if (airData == null || airData.code == CodeKey.Error) return weatherDays;
 
             //判断是否有预警8种数据
             ResponseModel alarminfoData = HttpTool.ParseJson<ResponseModel>(weatherAPI.GetAlarminfo(cityId));
-            if (alarminfoData == null || alarminfoData.code == CodeKey.Error) return weatherTowDays;
+            if (alarminfoData == null || alarminfoData.code == CodeKey.Error) return weatherDays;
 
             //判断是否有生活指数
             ResponseModel weatherindexData = HttpTool.ParseJson<ResponseModel>(weatherAPI.GetWeatherindex(cityId));
-            if (weatherindexData == null || weatherindexData.code == CodeKey.Error) return weatherTowDays;
+            if (weatherindexData == null || weatherindexData.code == CodeKey.Error) return weatherDays;
 
             if ((forecast7dData != null && forecast7dData.code == CodeKey.OK && forecast7dData.data != null) ||
                 (airData != null && airData.code == CodeKey.OK && airData.data != null) ||
@@ -107,7 +107,7 @@ namespace LedService.Weather
                     SetWeatherindex(HttpTool.ParseJson<WeatherindexDataModel>(weatherindexData.data.ToString()), weatherToday);
                 }
 
-                weatherTowDays.Add(weatherToday);
+                weatherDays.Add(weatherToday);
             }
 
             if ((forecast7dData != null && forecast7dData.code == CodeKey.OK && forecast7dData.data != null))
@@ -115,16 +115,16 @@ namespace LedService.Weather
                 WeatherInfo weatherTomorrow = new WeatherInfo();
                 WeatherInfo weatherTheDayAfterTomorrow = new WeatherInfo();
 
-                IList<WeatherInfo> weatherTowDaysTmp = new List<WeatherInfo>();
-                weatherTowDaysTmp.Add(weatherTomorrow);
-                weatherTowDaysTmp.Add(weatherTheDayAfterTomorrow);
+                IList<WeatherInfo> weatherTwoDays = new List<WeatherInfo>();
+                weatherTwoDays.Add(weatherTomorrow);
+                weatherTwoDays.Add(weatherTheDayAfterTomorrow);
 
-                SetWeatherTwoDays(HttpTool.ParseJson<Forecast7dDataModel>(forecast7dData.data.ToString()), weatherTowDaysTmp);
-                weatherTowDays.Add(weatherTomorrow);
-                weatherTowDays.Add(weatherTheDayAfterTomorrow);
+                SetWeatherTwoDays(HttpTool.ParseJson<Forecast7dDataModel>(forecast7dData.data.ToString()), weatherTwoDays);
+                weatherDays.Add(weatherTomorrow);
+                weatherDays.Add(weatherTheDayAfterTomorrow);
             }
 
-            return weatherTowDays;
+            return weatherDays;
         }
 
         public IList<ProvinceInfo> GetProvinces()
@@ -198,12 +198,12 @@ namespace LedService.Weather
             }
         }
 
-        private void SetWeatherTwoDays(Forecast7dDataModel forecast7dData, IList<WeatherInfo> weatherTowDays)
+        private void SetWeatherTwoDays(Forecast7dDataModel forecast7dData, IList<WeatherInfo> weatherTwoDays)
         {
-            if (forecast7dData != null && weatherTowDays != null && weatherTowDays.Count == 2)
+            if (forecast7dData != null && weatherTwoDays != null && weatherTwoDays.Count == 2)
             {
-                WeatherInfo weatherTomorrow = weatherTowDays[0];
-                WeatherInfo weatherTheDayAfterTomorrow = weatherTowDays[1];
+                WeatherInfo weatherTomorrow = weatherTwoDays[0];
+                WeatherInfo weatherTheDayAfterTomorrow = weatherTwoDays[1];
                 if (weatherTomorrow != null && weatherTheDayAfterTomorrow != null)
                 {
                     string tomorrow = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd");
