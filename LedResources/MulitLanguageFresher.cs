@@ -20,16 +20,16 @@ namespace LedResources
         public static Dictionary<string, List<string>> routing_xml = new Dictionary<string, List<string>>();
 
 
-        private string xmlDoucmentPath = "";
+        private string xmlDocumentPath = "";
         XmlDocument doc = new XmlDocument();
         #region 构造函数
 
         public MulitLanguageFresher(string pPath)
         {
             pPath = pPath.Replace("MouseIn", "");
-            xmlDoucmentPath = pPath;
+            xmlDocumentPath = pPath;
             doc.XmlResolver = null;
-            doc.Load(xmlDoucmentPath);
+            doc.Load(xmlDocumentPath);
         }
 
         public MulitLanguageFresher()
@@ -158,7 +158,6 @@ namespace LedResources
                     {
                         //每个LN子节点,对应一条combo记录
                         //取出某条记录数据
-                        string oneitem = ((System.Xml.XmlElement)LN).GetAttribute("Number");
                         str_values.Add(LN.InnerText);
                     }
                     Language_Control_List.Add(is_key, str_values);
@@ -177,7 +176,6 @@ namespace LedResources
                     {
                         //每个LN子节点,对应一条combo记录
                         //取出某条记录数据
-                        string oneitem = ((System.Xml.XmlElement)LN).GetAttribute("Number");
                         str_values.Add(LN.InnerText);
                     }
                     Language_Control_List.Add(is_key, str_values);
@@ -199,7 +197,7 @@ namespace LedResources
             {
                 if (Language_Display.Count == 0)
                 {
-                    ReadLanguageXMLResourse(xmlDoucmentPath);
+                    ReadLanguageXMLResourse(xmlDocumentPath);
                     Routing_xml_scans();
                 }
                 return Language_Display[pID];
