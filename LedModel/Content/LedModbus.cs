@@ -206,26 +206,26 @@ namespace LedModel.Content
                 binaryFormat.Binder = new BitmapOnlyBinder();
                 StreamReader sr = null;
 
-                string s1 = dir + ID + "ModbusPrefix.zhc";
-                if (File.Exists(s1))
+                string prefixFile = dir + ID + "ModbusPrefix.zhc";
+                if (File.Exists(prefixFile))
                 {
-                    sr = new StreamReader(s1);
+                    sr = new StreamReader(prefixFile);
                     bmpModbusPrefix = (Bitmap)binaryFormat.Deserialize(sr.BaseStream);
                     sr.Close();
                     sr = null;
                 }
-                string s2 = dir + ID + "ModbusSuffix.zhc";
-                if (File.Exists(s2))
+                string suffixFile = dir + ID + "ModbusSuffix.zhc";
+                if (File.Exists(suffixFile))
                 {
-                    sr = new StreamReader(s2);
+                    sr = new StreamReader(suffixFile);
                     bmpModbusSuffix = (Bitmap)binaryFormat.Deserialize(sr.BaseStream);
                     sr.Close();
                     sr = null;
                 }
-                string s3 = dir + ID + "ModbusValue.zhc";
-                if (File.Exists(s3))
+                string valueFile = dir + ID + "ModbusValue.zhc";
+                if (File.Exists(valueFile))
                 {
-                    sr = new StreamReader(s3);
+                    sr = new StreamReader(valueFile);
                     bmpModbusValueList = (Bitmap[])binaryFormat.Deserialize(sr.BaseStream);
                     sr.Close();
                     sr = null;
@@ -260,8 +260,8 @@ namespace LedModel.Content
                     //ModbusPrefix
                     if (bmpModbusPrefix != null)
                     {
-                        string s1 = dir + ID + "ModbusPrefix.zhc";
-                        sw = new StreamWriter(s1);
+                        string prefixFile = dir + ID + "ModbusPrefix.zhc";
+                        sw = new StreamWriter(prefixFile);
                         binaryFormat.Serialize(sw.BaseStream, bmpModbusPrefix);
                         sw.Close();
                         sw = null;
@@ -269,8 +269,8 @@ namespace LedModel.Content
                     //ModbusSuffix
                     if (bmpModbusSuffix != null)
                     {
-                        string s3 = dir + ID + "ModbusSuffix.zhc";
-                        sw = new StreamWriter(s3);
+                        string suffixFile = dir + ID + "ModbusSuffix.zhc";
+                        sw = new StreamWriter(suffixFile);
                         binaryFormat.Serialize(sw.BaseStream, bmpModbusSuffix);
                         sw.Close();
                         sw = null;
@@ -278,8 +278,8 @@ namespace LedModel.Content
                     //ModbusValue
                     if (bmpModbusValueList != null)
                     {
-                        string s5 = dir + ID + "ModbusValue.zhc";
-                        sw = new StreamWriter(s5);
+                        string valueFile = dir + ID + "ModbusValue.zhc";
+                        sw = new StreamWriter(valueFile);
                         binaryFormat.Serialize(sw.BaseStream, bmpModbusValueList);
                         sw.Close();
                         sw = null;
@@ -417,9 +417,7 @@ namespace LedModel.Content
             byte[] tempBytes = EffectsSetting.ToBytes(false, true);
             if (tempBytes != null && tempBytes.Length > 0)
             {
-                int temp1 = tempBytes[0];
-                temp1 = temp1 | 0;
-                listBytes.Add((byte)temp1);
+                listBytes.Add(tempBytes[0]);
 
                 listBytes.Add(tempBytes[2]);
                 listBytes.Add(tempBytes[4]);

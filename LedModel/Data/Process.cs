@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using LedModel.Const;
 
 namespace LedModel.Data
 {
@@ -110,7 +111,7 @@ namespace LedModel.Data
         {
             int iRes = 0;
 
-            int iSelectLength = 1024;
+            int iSelectLength = LedCommunicationConst.FrameLength;
 
             if (this.ItemBytes != null)
             {

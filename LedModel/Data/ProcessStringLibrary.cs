@@ -1,4 +1,5 @@
 using System;
+using LedModel.Const;
 
 namespace LedModel.Data
 {
@@ -35,7 +36,7 @@ namespace LedModel.Data
         {
             int iRes = 0;
 
-            int iSelectLength = 1024;
+            int iSelectLength = LedCommunicationConst.FrameLength;
 
             if (this.StartBytes != null)
             {

@@ -44,7 +44,7 @@ namespace LedModel.Foundation
             LedHeartbeat model = new LedHeartbeat();
             int offset = 0;
             byte[] cardSN = new byte[32];
-            int sl = -1;
+            int lastIndex = -1;
             for (int i = 0; i < 32; i++)
 			{
                 if (bytes[offset + i] == 0)
@@ -52,11 +52,11 @@ namespace LedModel.Foundation
                     break;
                 }
                 cardSN[i] = bytes[offset + i];
-                sl = i;
+                lastIndex = i;
 			}
-            if (sl > 0)
+            if (lastIndex > 0)
             {
-                model.NetworkID = System.Text.Encoding.UTF8.GetString(cardSN, 0, sl + 1);
+                model.NetworkID = System.Text.Encoding.UTF8.GetString(cardSN, 0, lastIndex + 1);
             }
             offset += 32;
 

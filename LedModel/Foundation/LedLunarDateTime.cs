@@ -38,12 +38,12 @@ namespace LedModel.Foundation
         public static LedLunarDateTime Parse(string s)
         {
             LedLunarDateTime model = new LedLunarDateTime();
-            string[] array = s.Split(new char[] { '-' });
-            if (array.Length == 3)
+            string[] parts = s.Split(new char[] { '-' });
+            if (parts.Length == 3)
             {
-                model.Year = int.Parse(array[0]);
-                model.Month = int.Parse(array[1]);
-                model.Day = int.Parse(array[2]);
+                model.Year = int.Parse(parts[0]);
+                model.Month = int.Parse(parts[1]);
+                model.Day = int.Parse(parts[2]);
             }
             return model;
         }

@@ -72,11 +72,11 @@ namespace LedModel.Foundation
             pBytes.Add((byte)this.StringEncoding);
             pBytes.Add((byte)this.StringDisplayWay);
             pBytes.Add(this.Index);
-            byte cet = 0;
-            if (ForeColor.R == 255) { cet += 0x01; }
-            if (ForeColor.G == 255) { cet += 0x02; }
-            if (ForeColor.B == 255) { cet += 0x04; }
-            pBytes.Add(cet);
+            byte colorBits = 0;
+            if (ForeColor.R == 255) { colorBits += 0x01; }
+            if (ForeColor.G == 255) { colorBits += 0x02; }
+            if (ForeColor.B == 255) { colorBits += 0x04; }
+            pBytes.Add(colorBits);
             //以字节为单位
             pBytes.Add((byte)((this.Length * 2) & 0xFF));
             pBytes.Add((byte)(((this.Length * 2) >> 8) & 0xFF));

@@ -76,14 +76,14 @@ namespace LedModel.Password
             bytes.Add(Convert.ToByte(Enabled));
 
             // 轉成byte陣列
-            byte[] passsword = base.ToBytes();
-            if (passsword != null && passsword.Length > 0)
+            byte[] password = base.ToBytes();
+            if (password != null && password.Length > 0)
             {
-                for (int i = 0; i < passsword.Length; i++)
-                    bytes.Add(passsword[i]);
-                Array.Clear(passsword, 0, passsword.Length);
+                for (int i = 0; i < password.Length; i++)
+                    bytes.Add(password[i]);
+                Array.Clear(password, 0, password.Length);
             }
-            passsword = null;
+            password = null;
 
             // 轉成byte陣列
             retn = new byte[bytes.Count];

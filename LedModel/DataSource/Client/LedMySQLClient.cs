@@ -1,5 +1,4 @@
 using System.Data;
-using System.Data.SqlClient;
 
 namespace LedModel.DataSource.Client
 {
@@ -50,8 +49,8 @@ namespace LedModel.DataSource.Client
 
             try
             {
-                MySql.Data.MySqlClient.MySqlDataAdapter command = new MySql.Data.MySqlClient.MySqlDataAdapter(strSql, this.mysqlcon);
-                command.Fill(dt);
+                MySql.Data.MySqlClient.MySqlDataAdapter adapter = new MySql.Data.MySqlClient.MySqlDataAdapter(strSql, this.mysqlcon);
+                adapter.Fill(dt);
             }
             catch
             {

@@ -52,8 +52,8 @@ namespace LedModel.DataSource.Client
 
             try
             {
-                OleDbDataAdapter command = new OleDbDataAdapter(strSql, oraclecon);
-                command.Fill(dt);
+                OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, oraclecon);
+                adapter.Fill(dt);
             }
             catch
             {

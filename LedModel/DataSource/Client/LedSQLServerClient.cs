@@ -52,8 +52,8 @@ namespace LedModel.DataSource.Client
 
             try
             {
-                SqlDataAdapter command = new SqlDataAdapter(strSql, sqlcon);
-                command.Fill(dt);
+                SqlDataAdapter adapter = new SqlDataAdapter(strSql, sqlcon);
+                adapter.Fill(dt);
             }
             catch
             {

@@ -37,14 +37,14 @@ namespace LedModel.Element.Lunar
             {
                 // 数字
                 string day = Foundation.LedCommon.GetNextSolarTerm(dt).Split('|')[2];
-                Bitmap bmptxt2 = Foundation.LedGraphics.GetStringToBitmap(day, font, ForeColor);
-                g.DrawImage(bmptxt2, new Point(X, Y));
+                Bitmap bmptxt = Foundation.LedGraphics.GetStringToBitmap(day, font, ForeColor);
+                g.DrawImage(bmptxt, new Point(X, Y));
 
                 // 释放资源
                 g.Dispose();
-                bmptxt2.Dispose();
+                bmptxt.Dispose();
                 g = null;
-                bmptxt2 = null;
+                bmptxt = null;
             }
             else
             {

@@ -36,31 +36,31 @@ namespace LedModel.Element.Lunar
             if (string.IsNullOrEmpty(solarTerm))
             {
                 day = LedCommonConst.SolarTermDescriptions[0];
-                Bitmap bmptxt2 = Foundation.LedGraphics.GetStringToBitmap(day, font, ForeColor);
-                g.DrawImage(bmptxt2, new Point(X, Y));
+                Bitmap bmptxt = Foundation.LedGraphics.GetStringToBitmap(day, font, ForeColor);
+                g.DrawImage(bmptxt, new Point(X, Y));
 
                 // 释放资源
-                bmptxt2.Dispose();
-                bmptxt2 = null;
+                bmptxt.Dispose();
+                bmptxt = null;
 
                 day = LedCommonConst.SolarTermDescriptions[1];
-                bmptxt2 = Foundation.LedGraphics.GetStringToBitmap(day, font, ForeColor);
-                g.DrawImage(bmptxt2, new Point(X + Width - bmptxt2.Width, Y));
-                Width = bmptxt2.Width;
+                bmptxt = Foundation.LedGraphics.GetStringToBitmap(day, font, ForeColor);
+                g.DrawImage(bmptxt, new Point(X + Width - bmptxt.Width, Y));
+                Width = bmptxt.Width;
 
                 // 释放资源
-                bmptxt2.Dispose();
-                bmptxt2 = null;
+                bmptxt.Dispose();
+                bmptxt = null;
             }
             else
             {
                 day = LedCommonConst.SolarTermDescriptions[2] + LedCommonConst.SolarTermDescriptions[3];
-                Bitmap bmptxt2 = Foundation.LedGraphics.GetStringToBitmap(day, font, ForeColor);
-                g.DrawImage(bmptxt2, new Point(X, Y));
+                Bitmap bmptxt = Foundation.LedGraphics.GetStringToBitmap(day, font, ForeColor);
+                g.DrawImage(bmptxt, new Point(X, Y));
 
                 // 释放资源
-                bmptxt2.Dispose();
-                bmptxt2 = null;
+                bmptxt.Dispose();
+                bmptxt = null;
             }
 
             // 释放资源
