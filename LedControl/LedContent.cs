@@ -338,21 +338,21 @@ namespace LedControl
                 {
                     if (pList[i].Height > pContentSize.Height)
                     {
-                        Bitmap tep = new Bitmap(pList[i].Width, pContentSize.Height);
-                        Graphics g = Graphics.FromImage(tep);
-                        g.DrawImage(pList[i], new Rectangle(0, 0, tep.Width, tep.Height), new Rectangle(0, (pList[i].Height - pContentSize.Height) / 2, tep.Width, tep.Height), GraphicsUnit.Pixel);
+                        Bitmap repaired = new Bitmap(pList[i].Width, pContentSize.Height);
+                        Graphics g = Graphics.FromImage(repaired);
+                        g.DrawImage(pList[i], new Rectangle(0, 0, repaired.Width, repaired.Height), new Rectangle(0, (pList[i].Height - pContentSize.Height) / 2, repaired.Width, repaired.Height), GraphicsUnit.Pixel);
                         g.Dispose();
                         pList[i].Dispose();
-                        pList[i] = tep;
+                        pList[i] = repaired;
                     }
                     else if (pY + pList[i].Height > pContentSize.Height)
                     {
-                        Bitmap tep = new Bitmap(pList[i].Width, pContentSize.Height - pY);
-                        Graphics g = Graphics.FromImage(tep);
+                        Bitmap repaired = new Bitmap(pList[i].Width, pContentSize.Height - pY);
+                        Graphics g = Graphics.FromImage(repaired);
                         g.DrawImage(pList[i], new Point(0, 0));
                         g.Dispose();
                         pList[i].Dispose();
-                        pList[i] = tep;
+                        pList[i] = repaired;
                     }
                 }
                 return pList;
@@ -369,12 +369,12 @@ namespace LedControl
             {
                 for (int i = 0; i < pList.Length; i++)
                 {
-                    Bitmap tep = new Bitmap(pList[i].Width, pList[i].Height - pTopDelete - pBottomDelete);
-                    Graphics g = Graphics.FromImage(tep);
-                    g.DrawImage(pList[i], new Rectangle(0, 0, tep.Width, tep.Height), new Rectangle(0, pTopDelete, tep.Width, tep.Height), GraphicsUnit.Pixel);
+                    Bitmap repaired = new Bitmap(pList[i].Width, pList[i].Height - pTopDelete - pBottomDelete);
+                    Graphics g = Graphics.FromImage(repaired);
+                    g.DrawImage(pList[i], new Rectangle(0, 0, repaired.Width, repaired.Height), new Rectangle(0, pTopDelete, repaired.Width, repaired.Height), GraphicsUnit.Pixel);
                     g.Dispose();
                     pList[i].Dispose();
-                    pList[i] = tep;
+                    pList[i] = repaired;
                 }
                 return pList;
             }
@@ -397,21 +397,21 @@ namespace LedControl
             {
                 if (pBitmap.Height > pContentSize.Height)
                 {
-                    Bitmap tep = new Bitmap(pBitmap.Width, pContentSize.Height);
-                    Graphics g = Graphics.FromImage(tep);
-                    g.DrawImage(pBitmap, new Rectangle(0, 0, tep.Width, tep.Height), new Rectangle(0, (pBitmap.Height - pContentSize.Height) / 2, tep.Width, tep.Height), GraphicsUnit.Pixel);
+                    Bitmap repaired = new Bitmap(pBitmap.Width, pContentSize.Height);
+                    Graphics g = Graphics.FromImage(repaired);
+                    g.DrawImage(pBitmap, new Rectangle(0, 0, repaired.Width, repaired.Height), new Rectangle(0, (pBitmap.Height - pContentSize.Height) / 2, repaired.Width, repaired.Height), GraphicsUnit.Pixel);
                     g.Dispose();
                     pBitmap.Dispose();
-                    return tep;
+                    return repaired;
                 }
                 else if (pY + pBitmap.Height > pContentSize.Height)
                 {
-                    Bitmap tep = new Bitmap(pBitmap.Width, pContentSize.Height - pY);
-                    Graphics g = Graphics.FromImage(tep);
+                    Bitmap repaired = new Bitmap(pBitmap.Width, pContentSize.Height - pY);
+                    Graphics g = Graphics.FromImage(repaired);
                     g.DrawImage(pBitmap, new Point(0, 0));
                     g.Dispose();
                     pBitmap.Dispose();
-                    return tep;
+                    return repaired;
                 }
                 else
                 {

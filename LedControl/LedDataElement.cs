@@ -215,9 +215,9 @@ namespace LedControl
             result.Add((byte)0);
             result.Add((byte)(this.sameElementNum));
             result.Add(0); result.Add(0); result.Add(0); result.Add(0);
-            byte[] re = new byte[result.Count];
-            result.CopyTo(re, 0);
-            return re;
+            byte[] data = new byte[result.Count];
+            result.CopyTo(data, 0);
+            return data;
         }
 
         /// <summary>
@@ -303,9 +303,9 @@ namespace LedControl
                     }
                 }
             }
-            byte[] re = new byte[result.Count];
-            result.CopyTo(re, 0);
-            return re;
+            byte[] data = new byte[result.Count];
+            result.CopyTo(data, 0);
+            return data;
         }
     }
 }

@@ -233,9 +233,9 @@ namespace LedControl
 
 
             dataList[0] = (byte)dataList.Count;
-            byte[] dataArry = new byte[dataList.Count];
-            dataList.CopyTo(dataArry, 0);
-            return dataArry;            
+            byte[] dataArray = new byte[dataList.Count];
+            dataList.CopyTo(dataArray, 0);
+            return dataArray;            
         }
 
 

@@ -154,10 +154,10 @@ namespace LedControl
 
             for (int i = 0; i < 8; i++) dataList.Add(0x00);
 
-            byte[] dataArry = new byte[dataList.Count];
-            dataList.CopyTo(dataArry, 0);
+            byte[] dataArray = new byte[dataList.Count];
+            dataList.CopyTo(dataArray, 0);
 
-            return dataArry;
+            return dataArray;
         }
     }
 }
