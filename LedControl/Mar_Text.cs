@@ -343,7 +343,7 @@ namespace LedControl
             BitData = RtfToBmpTool.ReadFromFile(LedSystemConst.NowPanelPath + ID + Type.ToString() + ".zhd", ContentSize, NowPage);
 
         }
-        private void DrawLikeRichtext_22()
+        private void DrawTextLikeRichtext()
         {
             if (FileName == "")
             {
